@@ -1,0 +1,60 @@
+using UnityEngine;
+
+public class MainArrowFollow : MonoBehaviour {
+
+	Transform Target;
+	public bool cam = false;
+	public bool aim = false;
+	float posY;
+	float rotX;
+	float rotY;
+	float rotZ;
+	Texture2D text;
+	bool OneUpdate = true;
+
+	void Start () {
+		// The target is read only here, so the arrow keeps following this car for its whole life.
+		Target = Camera.main.GetComponent<RCCCarCamera> ().playerCar;
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+	}
+
+	void LateUpdate () {
+		if (Target) {
+			if (cam) {
+				rotX = 90f;
+				rotY = Target.transform.eulerAngles.y;
+				posY = 100f;
+			}
+			// aim is checked after cam, so when both are set, aim's angle and height win.
+			if (aim) {
+				rotX = 0f;
+				rotY = Target.transform.eulerAngles.y + 180f;
+				posY = 10;
+			} else {
+				// Without aim, the arrow keeps its current height, replacing cam's 100.
+				posY = transform.position.y;
+			}
+
+			rotZ = 0f;
+			transform.position = new Vector3 (Target.position.x, posY, Target.position.z);
+			Quaternion rotation = Quaternion.Euler (rotX, rotY, rotZ);
+			transform.rotation = rotation;
+		} 
+		else if (name == "PlayerArrow" && OneUpdate){
+			text = new Texture2D (512, 512);
+			GetComponent<Renderer>().material.mainTexture = text;
+			Color fillColor = new Color(0.453f,0.453f,0.453f,0.25f);
+			for (int x = 0; x < text.height;x++) {
+				for(int y = 0; y < text.width;y++) {
+						text.SetPixel(y,x,fillColor);
+				}
+			}
+			text.Apply();
+			OneUpdate = false;
+		}
+	}
+}

@@ -1,0 +1,174 @@
+using UnityEngine;
+
+/// <summary>
+/// Sizes the minimap camera and background, builds the arrows on the first frame, and draws the map
+/// with its border each repaint.
+/// </summary>
+public class miniMapManager : MonoBehaviour {
+
+	public bool EditBGSize = false;
+	
+	public RenderTexture miniMapTexture;
+	
+	public Material miniMapMaterial;
+	
+	public Texture2D miniMapBorder;
+	
+	public float BackgroundSize = 50f;
+	public float miniMapX = 0.1f;
+	public float miniMapY = 2.5f;
+	public float miniMapRadius = 3.5f;
+	public bool starting = false;
+	public Material mat;
+	Texture2D text;
+	GameObject[] EnemyArrows;
+	GameObject[][] go;
+	string[] a;
+	public string[] TargetsTagNames;
+	int[] tempI;
+	int b = 0;
+	int c = 0;
+	GameObject[] Targets;
+	bool createArrows = false;
+	GameObject MainArrow;
+	GameObject MMBG;
+	
+	void Start () {
+
+		starting = true;
+		GameObject.FindGameObjectWithTag ("MiniMapCamera").GetComponent<Camera> ().orthographicSize = BackgroundSize;
+		MMBG = GameObject.FindGameObjectWithTag ("MiniMapBackground");
+		// The background scale tracks the camera size; BackgroundSize 50 gives a scale of 10.
+		MMBG.transform.localScale = new Vector3 (BackgroundSize / 5, MMBG.transform.localScale.y, BackgroundSize / 5);
+	}
+
+	// Update is called once per frame
+	void Update () {
+		// Start sets this and setup clears it, so setup runs once. Setting it again rebuilds the
+		// player arrow, but enemy arrows are made only while createArrows is false.
+		if (starting) {
+			if(MainArrow)
+				Destroy (MainArrow);
+			//Create the main camera arrow, don't edit to make it face in a specific direction
+			MainArrow = GameObject.CreatePrimitive (PrimitiveType.Cube);
+			Destroy (MainArrow.GetComponent<MeshCollider> ());
+			//Make the layer Gui so instead of rendering in the normal camera views, it renders only in the Gui
+			MainArrow.layer = 10;
+			MainArrow.name = "PlayerArrow";
+			MainArrow.AddComponent <MainArrowFollow>();
+			MainArrow.GetComponent<MainArrowFollow>().aim = true;
+			MainArrow.GetComponent<Renderer> ().material = mat;
+			// Arrows scale with the map; BackgroundSize 50 gives 1.
+			MainArrow.transform.localScale = new Vector3 (BackgroundSize / 50, MainArrow.transform.localScale.y, BackgroundSize / 50);
+			text = new Texture2D (512, 512);
+			MainArrow.GetComponent<Renderer>().material.mainTexture = text;
+			Color fillColor = new Color(1,1,1,1);
+			for (int x = 0; x < text.height;x++) {
+				for(int y = 0; y < text.width;y++) {
+						text.SetPixel(y,x,fillColor);
+				}
+			}
+			text.Apply();
+			
+			if (TargetsTagNames.Length != 0) {
+				a = new string[TargetsTagNames.Length];
+				for (int i = 0; i < TargetsTagNames.Length; i++) {
+					a[i] = TargetsTagNames[i];
+				}
+			}
+			else { a = new string[]{"Player"};}
+				//if there is no target, default to player
+			go = new GameObject[a.Length][];
+			tempI = new int[a.Length];	
+			c = 0;
+			b = 0;
+			//find all active targets to be viewed by one camera
+			for(int j = 0; j < a.Length; j++) {
+				// This first pass counts every tagged object so Targets can be sized before it is
+				// filled.
+				int tempLength = GameObject.FindGameObjectsWithTag(a[j]).Length;
+				c += tempLength;
+			}
+			if (c != 0) {
+				Targets = new GameObject[c];
+				for(int h = 0; h < a.Length; h++) {
+					int tempLength = GameObject.FindGameObjectsWithTag(a[h]).Length;
+					go[h] = new GameObject[tempLength];
+					go[h] = GameObject.FindGameObjectsWithTag(a[h]);
+					b +=tempLength;
+					// Running total: tags with 2 and 3 objects give tempI {2, 5}, so the second
+					// tag fills slots 2 to 4.
+					tempI[h] = b;
+					for(int g = 0; g <  tempLength; g++) {
+
+						if(h == 0) {
+							Targets[g] = go[0][g];
+						}
+						else {
+							Targets[g + tempI[h-1]] = go[h][g];
+						}
+					}
+				}
+			}
+			// Targets stays null when no tagged object was found, so no arrows are made.
+			if(!createArrows && Targets != null) {
+				//Create the actual arrows that will go through the target list and spawn a new arrow for them or add them, this is the main function of this script
+				GameObject[] EnemyArrows = new GameObject[Targets.Length];
+				for(int g = 0; g < Targets.Length; g++) {
+					// The player's car gets no enemy arrow, and its slot stays null.
+					if(Targets[g] != GameObject.FindGameObjectWithTag("MainCamera").GetComponent<RCCCarCamera>().playerCar) {
+						EnemyArrows[g] = GameObject.CreatePrimitive(PrimitiveType.Cube);
+						Destroy(EnemyArrows[g].GetComponent<MeshCollider>());
+						EnemyArrows[g].layer = 10;
+						EnemyArrows[g].name = ("EnemyArrow#" + g);
+						EnemyArrows[g].AddComponent <EnemyArrowsFollow>();
+						EnemyArrows[g].GetComponent<EnemyArrowsFollow>().Target = Targets[g].transform;
+						EnemyArrows[g].transform.localScale = new Vector3 (BackgroundSize / 50, EnemyArrows[g].transform.localScale.y, BackgroundSize / 50);
+						EnemyArrows[g].GetComponent<Renderer> ().material = mat;
+
+						text = new Texture2D (512, 512);
+						EnemyArrows[g].GetComponent<Renderer>().material.mainTexture = text;
+						Color[] ColorsArray = new Color[6];
+	
+						// The integer Random.Range excludes its upper bound, so these channels
+						// span 0 to 254 (or 128 to 254).
+						ColorsArray[0] = new Color(1,0,Random.Range(0,255)/255f);
+						ColorsArray[1] = new Color(1,Random.Range(0,255)/255f,0);
+						ColorsArray[2] = new Color(0,1,Random.Range(0,255)/255f);
+						ColorsArray[3] = new Color(0,Random.Range(128,255)/255f,1);
+						ColorsArray[4] = new Color(Random.Range(0,255)/255f,1,0);
+						ColorsArray[5] = new Color(Random.Range(128,255)/255f,0,1);
+
+						int RColor = Random.Range(0,ColorsArray.Length);
+						
+						for (int x = 0; x < text.height;x++) {
+							for(int y = 0; y < text.width;y++) {
+									text.SetPixel(y,x,ColorsArray[RColor]);
+							}
+						}
+						text.Apply();
+					}
+				}
+			}
+			createArrows = true;
+			starting = false;
+		}
+
+		if (EditBGSize) {
+			MMBG.transform.localScale = new Vector3(BackgroundSize / 5,MMBG.transform.localScale.y,BackgroundSize / 5);
+		}
+	}
+	void OnGUI () {
+		
+		// OnGUI runs for several events per frame. Drawing only on Repaint avoids extra draws.
+		if (Event.current.type == EventType.Repaint) { 
+			
+			// The width and height both come from screen height, so the map stays square. On a
+			// 1080-pixel screen, a radius of 3.5 gives 378 pixels.
+			Graphics.DrawTexture(new Rect (Screen.width * miniMapX / 10, Screen.height * miniMapY /10, Screen.height * miniMapRadius / 10, Screen.height * miniMapRadius / 10), miniMapTexture, miniMapMaterial);
+			
+			// Drawn second on the same rectangle, so the border sits over the map.
+			Graphics.DrawTexture(new Rect (Screen.width * miniMapX / 10, Screen.height * miniMapY /10, Screen.height * miniMapRadius / 10, Screen.height * miniMapRadius / 10),miniMapBorder);
+		}
+	}// OnGUI 
+}
