@@ -1,0 +1,130 @@
+// The engine's stand-in: saved settings, time, input, the application and the immediate-mode GUI.
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+
+namespace UnityEngine
+{
+    /// <summary>Kept in memory for the run.</summary>
+    public static class PlayerPrefs
+    {
+        static readonly Dictionary<string, object> values = new Dictionary<string, object>();
+        public static bool HasKey(string key) => values.ContainsKey(key);
+        public static int GetInt(string key) => values.TryGetValue(key, out object v) && v is int i ? i : 0;
+        public static float GetFloat(string key) => values.TryGetValue(key, out object v) && v is float f ? f : 0f;
+        public static string GetString(string key) => values.TryGetValue(key, out object v) && v is string s ? s : "";
+        public static void SetInt(string key, int value) => values[key] = value;
+        public static void SetFloat(string key, float value) => values[key] = value;
+        public static void SetString(string key, string value) => values[key] = value;
+        public static void DeleteAll() => values.Clear();
+    }
+
+    public static class Time
+    {
+        static readonly Stopwatch clock = Stopwatch.StartNew();
+        public static float timeScale = 1f;
+        /// <summary>Each frame is 0.02 s of game time, scaled.</summary>
+        public static float deltaTime => 0.02f * timeScale;
+        public static float realtimeSinceStartup => (float)clock.Elapsed.TotalSeconds;
+    }
+
+    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum KeyCode { None, Space, Escape }
+
+    public struct Touch
+    {
+        public Vector2 deltaPosition;
+        public TouchPhase phase;
+    }
+
+    /// <summary>Fed by the running program for the next frame.</summary>
+    public static class Input
+    {
+        static readonly List<Touch> nextTouches = new List<Touch>(), touches = new List<Touch>();
+        static readonly HashSet<KeyCode> nextKeys = new HashSet<KeyCode>(), keys = new HashSet<KeyCode>();
+        public static int touchCount => touches.Count;
+        public static Touch GetTouch(int index) => touches[index];
+        public static bool GetKeyDown(KeyCode key) => keys.Contains(key);
+        public static void PressKey(KeyCode key) => nextKeys.Add(key);
+        public static void AddTouch(Touch touch) => nextTouches.Add(touch);
+
+        internal static void BeginFrame()
+        {
+            touches.AddRange(nextTouches);
+            keys.UnionWith(nextKeys);
+            nextTouches.Clear();
+            nextKeys.Clear();
+        }
+
+        internal static void EndFrame()
+        {
+            touches.Clear();
+            keys.Clear();
+        }
+    }
+
+    public enum SystemLanguage
+    {
+        Unknown, English, Japanese, Korean, Portuguese, Chinese, ChineseSimplified, ChineseTraditional, Russian,
+        Ukrainian, Polish, Belarusian, German, Dutch, Indonesian, French, Turkish, Spanish, Italian
+    }
+
+    public static class Application
+    {
+        public static int loadedLevel => StandInEngine.SceneIndex;
+
+        /// <summary>Follows the machine's locale (LANG).</summary>
+        public static SystemLanguage systemLanguage =>
+            (Environment.GetEnvironmentVariable("LANG") ?? "").StartsWith("en") ? SystemLanguage.English : SystemLanguage.Unknown;
+
+        /// <summary>The scene is replaced at the end of the frame.</summary>
+        public static void LoadLevel(string name) { Console.WriteLine("level loaded: " + name); StandInEngine.LoadLater(name); }
+        public static void LoadLevel(int index) { Console.WriteLine("level loaded: " + index); StandInEngine.LoadLater(index); }
+        public static void OpenURL(string url) => Console.WriteLine("URL opened: " + url);
+    }
+
+    public static class QualitySettings
+    {
+        public static int level { get; private set; }
+        public static void SetQualityLevel(int index) { level = index; Console.WriteLine("quality level set: " + index); }
+    }
+
+    public static class Debug
+    {
+        public static void Log(object message) => Console.WriteLine("log: " + message);
+    }
+
+    public static class Screen
+    {
+        public static int width => 1920;
+        public static int height => 1080;
+    }
+
+    public enum EventType { Repaint, Layout }
+
+    public class Event
+    {
+        public static Event current { get; } = new Event();
+        public EventType type;
+    }
+
+    public class GUIStyleState { public Color textColor; }
+
+    public class GUIStyle
+    {
+        public int fontSize;
+        public GUIStyleState normal = new GUIStyleState();
+    }
+
+    public static class GUILayout
+    {
+        public static void Label(string text, GUIStyle style) => StandInEngine.Drawn.Add("label \"" + text + "\" size " + style.fontSize + " colour " + style.normal.textColor);
+    }
+
+    public static class Graphics
+    {
+        public static void DrawTexture(Rect screenRect, Texture texture) => DrawTexture(screenRect, texture, null);
+        public static void DrawTexture(Rect screenRect, Texture texture, Material mat) =>
+            StandInEngine.Drawn.Add("texture " + (texture ? texture.name : "none") + " at " + screenRect);
+    }
+}
