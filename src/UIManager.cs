@@ -346,8 +346,8 @@ public class UIManager : MonoBehaviour {
             playerNames[i].text = scoresScripts[i].pName;
         }
         for (int i = 0; i < scorePlaces.Length; i++) {
-            // Places start from 0 and assume no more place labels than players.
-            scorePlaces[i].text = i + ". " + scoresScripts[i].pName + " " + scoresScripts[i].pScore.ToString ();
+            // Places start from 1 and assume no more place labels than players.
+            scorePlaces[i].text = (i + 1) + ". " + scoresScripts[i].pName + " " + scoresScripts[i].pScore.ToString ();
         }
     }
 

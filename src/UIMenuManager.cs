@@ -221,7 +221,7 @@ public class UIMenuManager : MonoBehaviour
     {
         // Jumps the camera to its last waypoint at higher speed to end the intro.
         camTransfScript.i = camTransfScript.testPos.Length - 1;
-        camTransfScript.speed = 5f;
+        camTransfScript.speed *= 5f;
         ButSkip.SetActive(false);
     }
 

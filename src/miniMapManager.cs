@@ -116,7 +116,7 @@ public class miniMapManager : MonoBehaviour {
 				GameObject[] EnemyArrows = new GameObject[Targets.Length];
 				for(int g = 0; g < Targets.Length; g++) {
 					// The player's car gets no enemy arrow, and its slot stays null.
-					if(Targets[g] != GameObject.FindGameObjectWithTag("MainCamera").GetComponent<RCCCarCamera>().playerCar) {
+					if(Targets[g].transform != GameObject.FindGameObjectWithTag("MainCamera").GetComponent<RCCCarCamera>().playerCar) {
 						EnemyArrows[g] = GameObject.CreatePrimitive(PrimitiveType.Cube);
 						Destroy(EnemyArrows[g].GetComponent<MeshCollider>());
 						EnemyArrows[g].layer = 10;
