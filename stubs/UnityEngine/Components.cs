@@ -26,11 +26,25 @@ namespace UnityEngine
     public class Material : Object
     {
         public Texture mainTexture;
+        public override string ToString() => name + ", texture " + (mainTexture ? mainTexture.ToString() : "none");
     }
 
     public class Renderer : Component
     {
-        public Material material;
+        Material current;
+        bool own;
+
+        /// <summary>Reading it gives this renderer its own copy of a shared material, as the engine does.</summary>
+        public Material material
+        {
+            get
+            {
+                if (current && !own) current = new Material { name = current.name + " (Instance)", mainTexture = current.mainTexture };
+                own = true;
+                return current;
+            }
+            set { current = value; own = false; }
+        }
     }
 
     public class Texture : Object { }

@@ -44,6 +44,7 @@ namespace UnityEngine
             objects.Clear();
             routines.Clear();
             doomed.Clear();
+            Drawn.Clear();
             SceneName = name;
             SceneIndex = scene.index;
             building = true;
