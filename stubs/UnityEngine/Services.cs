@@ -73,9 +73,27 @@ namespace UnityEngine
     {
         public static int loadedLevel => StandInEngine.SceneIndex;
 
-        /// <summary>Follows the machine's locale (LANG).</summary>
-        public static SystemLanguage systemLanguage =>
-            (Environment.GetEnvironmentVariable("LANG") ?? "").StartsWith("en") ? SystemLanguage.English : SystemLanguage.Unknown;
+        static readonly Dictionary<string, SystemLanguage> locales = new Dictionary<string, SystemLanguage>
+        {
+            ["en"] = SystemLanguage.English, ["ja"] = SystemLanguage.Japanese, ["ko"] = SystemLanguage.Korean,
+            ["pt"] = SystemLanguage.Portuguese, ["zh"] = SystemLanguage.Chinese, ["zh_CN"] = SystemLanguage.ChineseSimplified,
+            ["zh_SG"] = SystemLanguage.ChineseSimplified, ["zh_TW"] = SystemLanguage.ChineseTraditional,
+            ["zh_HK"] = SystemLanguage.ChineseTraditional, ["ru"] = SystemLanguage.Russian, ["uk"] = SystemLanguage.Ukrainian,
+            ["pl"] = SystemLanguage.Polish, ["be"] = SystemLanguage.Belarusian, ["de"] = SystemLanguage.German,
+            ["nl"] = SystemLanguage.Dutch, ["id"] = SystemLanguage.Indonesian, ["fr"] = SystemLanguage.French,
+            ["tr"] = SystemLanguage.Turkish, ["es"] = SystemLanguage.Spanish, ["it"] = SystemLanguage.Italian,
+        };
+
+        /// <summary>Follows the machine's locale (LANG, such as ru_RU.UTF-8); any other locale is Unknown.</summary>
+        public static SystemLanguage systemLanguage
+        {
+            get
+            {
+                string locale = (Environment.GetEnvironmentVariable("LANG") ?? "").Split('.', '@')[0];
+                if (locales.TryGetValue(locale, out SystemLanguage language)) return language;
+                return locales.TryGetValue(locale.Split('_')[0], out language) ? language : SystemLanguage.Unknown;
+            }
+        }
 
         /// <summary>The scene is replaced at the end of the frame.</summary>
         public static void LoadLevel(string name) { Console.WriteLine("level loaded: " + name); StandInEngine.LoadLater(name); }
