@@ -199,7 +199,7 @@ public static class Scenes
             car.tag = "Player";
             var controller = car.AddComponent<RCCCarControllerV2>();
             controller.CamSetD = 6 + i;
-            controller.CamSetH = 2 + i * 0.5f;
+            controller.CamSetH = 1.75f * (i + 1);
             controller.CamSetA = 1;
             car.AddComponent<Rigidbody>();
             car.AddComponent<Scores>().pName = n;
