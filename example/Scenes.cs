@@ -344,7 +344,7 @@ public static class Scenes
         var changeCar = Obj("CarChanger").AddComponent<ChangeCar>();
         changeCar.platform = Obj("ChangerPlatform", null, 40, 0, 0).transform;
         changeCar.cars = new[] { Obj("ChangerCar", null, 40, 0.6f, 0).transform };
-        changeCar.Speed = 0.5f;
+        changeCar.Speed = 0.3f;
         changeCar.UpAxis = new[] { 5f, 5.6f };
         changeCar.DownAxis = new[] { -5f, -4.4f };
         changeCar.PosAxis = new[] { 0f, 0.6f };
