@@ -1,0 +1,59 @@
+using UnityEngine;
+using Xunit;
+using static Play;
+
+public class TestSceneTests
+{
+    [Fact]
+    public void TestCameraFollowsARandomCarAndTakesAnotherWhenItIsDestroyed()
+    {
+        Fresh("Test");
+        Run("wait 2");
+        var testCamera = Get<TestCamera>("MainCamera");
+        Transform car = testCamera.playerCar;
+        Assert.Equal("Player", car.tag);
+        Assert.Same(car, Get<RCCCarCamera>("MainCamera").playerCar);
+        Assert.Equal(car.position.y + 2f, Obj("MainCamera").transform.position.y, 3);
+        Run($"set {car.name} Rigidbody.velocity 0,0,25", "wait");
+        Assert.Equal(60f, Get<Camera>("MainCamera").fieldOfView, 3);
+        Run("key space", "wait");
+        Assert.Equal(5f, car.position.y, 3);
+        GameObject oldArrow = Obj("PlayerArrow");
+        Run($"destroy {car.name}", "wait 240");
+        Assert.False(testCamera.playerCar);
+        Run("wait 20");
+        Assert.True(testCamera.playerCar);
+        Assert.Same(Get<UnityEngine.UI.Scrollbar>("HealthBar"), testCamera.playerCar.GetComponent<RCCCarControllerV2>().HealthBar);
+        Assert.False(oldArrow);
+        Run("key escape", "wait");
+        Assert.Equal("Menu", StandInEngine.SceneName);
+    }
+
+    [Fact]
+    public void CameraMoveGlidesAlongItsTargetsAndSwitchesItsLightsOff()
+    {
+        Fresh("Test");
+        Run("wait 20");
+        Transform camera = Obj("FlyCamera").transform;
+        Assert.True(Get<CameraMove>("FlyCamera").startMoving);
+        Assert.True(Get<Light>("Lamp").enabled);
+        Run("wait 200");
+        Assert.True(Vector3.Distance(camera.position, new Vector3(5, 6, -10)) < 0.1f);
+        Assert.Equal(new Vector3(20, 30, 0), camera.eulerAngles, new VectorNear());
+        Assert.False(Get<CameraMove>("FlyCamera").startMoving);
+        Assert.False(Get<Light>("Lamp").enabled);
+    }
+
+    [Fact]
+    public void ChangeCarSlidesDownWrapsAndStopsAtRestHeight()
+    {
+        Fresh("Test");
+        Run("set CarChanger ChangeCar.ChangeButton true", "wait 10");
+        Assert.Equal(-3f, Obj("ChangerPlatform").transform.position.y, 3);
+        Assert.Equal(-2.4f, Obj("ChangerCar").transform.position.y, 3);
+        Run("wait 30");
+        Assert.False(Get<ChangeCar>("CarChanger").ChangeButton);
+        Assert.Equal(0f, Obj("ChangerPlatform").transform.position.y, 3);
+        Assert.Equal(0.6f, Obj("ChangerCar").transform.position.y, 3);
+    }
+}
