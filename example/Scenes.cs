@@ -119,8 +119,7 @@ public static class Scenes
 
         ui.MenuNick = Panel(ui.Menus, "MenuNick");
         ui.textEnterNick = Label(ui.MenuNick, "textEnterNick");
-        ui.NickName = Control<InputField>(ui.MenuNick, "NickName");
-        ui.NickName.onValueChanged.AddListener(v => ui.OnNickNameChange());
+        ui.NickName = Control<InputField>(ui.MenuNick, "NickName", ui.OnNickNameChange);
         ui.ButtonSaveNick = Button(ui.MenuNick, "ButtonSaveNickName", ui.ButtonSaveNickName).gameObject;
         ui.textSaveNick = Label(ui.ButtonSaveNick, "textSaveNick");
         ui.ButtonSaveNick.SetActive(false);
@@ -167,18 +166,14 @@ public static class Scenes
         ui.MenuSettings = Panel(ui.MenuMain, "MenuSettings");
         Label(ui.MenuSettings, "SettingsTitle").gameObject.AddComponent<LocalizedText>().localizedKey = "menusettings";
         ui.textLanguage = Label(ui.MenuSettings, "textLanguage");
-        ui.DropDownMenuLang = Control<Dropdown>(ui.MenuSettings, "DropDownMenuLang");
-        ui.DropDownMenuLang.onValueChanged.AddListener(v => ui.DropDownLanguage());
+        ui.DropDownMenuLang = Control<Dropdown>(ui.MenuSettings, "DropDownMenuLang", ui.DropDownLanguage);
         ui.textQuality = Label(ui.MenuSettings, "textQuality");
-        ui.DropDownMenuQuality = Control<Dropdown>(ui.MenuSettings, "DropDownMenuQuality");
-        ui.DropDownMenuQuality.onValueChanged.AddListener(v => ui.DropDownQuality());
+        ui.DropDownMenuQuality = Control<Dropdown>(ui.MenuSettings, "DropDownMenuQuality", ui.DropDownQuality);
         ui.textAudio = Label(ui.MenuSettings, "textAudio");
         ui.textMusic = Label(ui.MenuSettings, "textMusic");
-        ui.MusicSlider = Control<Slider>(ui.MenuSettings, "MusicSlider");
-        ui.MusicSlider.onValueChanged.AddListener(v => ui.SliderMusic());
+        ui.MusicSlider = Control<Slider>(ui.MenuSettings, "MusicSlider", ui.SliderMusic);
         ui.textSound = Label(ui.MenuSettings, "textSound");
-        ui.SoundSlider = Control<Slider>(ui.MenuSettings, "SoundSlider");
-        ui.SoundSlider.onValueChanged.AddListener(v => ui.SliderSounds());
+        ui.SoundSlider = Control<Slider>(ui.MenuSettings, "SoundSlider", ui.SliderSounds);
         ui.textDeleteSaves = Label(Button(ui.MenuSettings, "DELETESAVES", ui.DELETESAVES), "textDeleteSaves");
         backs.Add(Label(Button(ui.MenuSettings, "ButtonBack", ui.ButtonBack), "textBack"));
 
@@ -245,27 +240,20 @@ public static class Scenes
         ui.menuPauseSettingsUI = Panel(ui.PauseUI, "menuPauseSettingsUI");
         ui.textCamPos = Label(ui.menuPauseSettingsUI, "textCamPos");
         ui.textDistance = Label(ui.menuPauseSettingsUI, "textDistance");
-        ui.DistanceSlider = Control<Slider>(ui.menuPauseSettingsUI, "DistanceSlider");
-        ui.DistanceSlider.onValueChanged.AddListener(v => ui.SliderDistance());
+        ui.DistanceSlider = Control<Slider>(ui.menuPauseSettingsUI, "DistanceSlider", ui.SliderDistance);
         ui.textHeight = Label(ui.menuPauseSettingsUI, "textHeight");
-        ui.HeightSlider = Control<Slider>(ui.menuPauseSettingsUI, "HeightSlider");
-        ui.HeightSlider.onValueChanged.AddListener(v => ui.SliderHeight());
+        ui.HeightSlider = Control<Slider>(ui.menuPauseSettingsUI, "HeightSlider", ui.SliderHeight);
         ui.textAngle = Label(ui.menuPauseSettingsUI, "textAngle");
-        ui.AngleSlider = Control<Slider>(ui.menuPauseSettingsUI, "AngleSlider");
-        ui.AngleSlider.onValueChanged.AddListener(v => ui.SliderAngle());
-        ui.DefaultCamToggle = Control<Toggle>(ui.menuPauseSettingsUI, "DefaultCamToggle");
-        ui.DefaultCamToggle.onValueChanged.AddListener(v => ui.ToggleCamEnabled());
+        ui.AngleSlider = Control<Slider>(ui.menuPauseSettingsUI, "AngleSlider", ui.SliderAngle);
+        ui.DefaultCamToggle = Control<Toggle>(ui.menuPauseSettingsUI, "DefaultCamToggle", ui.ToggleCamEnabled);
         ui.textDefCamPos = Label(ui.DefaultCamToggle, "textDefCamPos");
-        ui.SlowMotionToggle = Control<Toggle>(ui.menuPauseSettingsUI, "SlowMotionToggle");
-        ui.SlowMotionToggle.onValueChanged.AddListener(v => ui.ToggleSlowMotion());
+        ui.SlowMotionToggle = Control<Toggle>(ui.menuPauseSettingsUI, "SlowMotionToggle", ui.ToggleSlowMotion);
         ui.textSlowMotion = Label(ui.SlowMotionToggle, "textSlowMotion");
         ui.textAudio = Label(ui.menuPauseSettingsUI, "textAudio");
         ui.textMusic = Label(ui.menuPauseSettingsUI, "textMusic");
-        ui.MusicsSlider = Control<Slider>(ui.menuPauseSettingsUI, "MusicsSlider");
-        ui.MusicsSlider.onValueChanged.AddListener(v => ui.SliderMusic());
+        ui.MusicsSlider = Control<Slider>(ui.menuPauseSettingsUI, "MusicsSlider", ui.SliderMusic);
         ui.textSounds = Label(ui.menuPauseSettingsUI, "textSounds");
-        ui.SoundsSlider = Control<Slider>(ui.menuPauseSettingsUI, "SoundsSlider");
-        ui.SoundsSlider.onValueChanged.AddListener(v => ui.SliderSounds());
+        ui.SoundsSlider = Control<Slider>(ui.menuPauseSettingsUI, "SoundsSlider", ui.SliderSounds);
         ui.textBack = Label(Button(ui.menuPauseSettingsUI, "ButtonBack", ui.ButtonBack), "textBack");
         ui.menuPauseSettingsUI.SetActive(false);
         ui.PauseUI.SetActive(false);
@@ -422,8 +410,11 @@ public static class Scenes
         return button;
     }
 
-    /// <summary>A slider with background, fill and handle images; a dropdown with body and arrow images and a label.</summary>
-    static T Control<T>(Object parent, string name) where T : Component
+    /// <summary>
+    /// A slider with background, fill and handle images, a dropdown with body and arrow images and a
+    /// label, a toggle or an input field, its value changes wired to its handler.
+    /// </summary>
+    static T Control<T>(Object parent, string name, UnityAction handler) where T : Component
     {
         GameObject g = Ui(name, parent);
         if (typeof(T) == typeof(Slider))
@@ -434,6 +425,14 @@ public static class Scenes
             Ui(name + "Arrow", g).AddComponent<Image>();
             Label(g, name + "Label");
         }
-        return g.AddComponent<T>();
+        var control = g.AddComponent<T>();
+        switch (control)
+        {
+            case Slider slider: slider.onValueChanged.AddListener(v => handler()); break;
+            case Toggle toggle: toggle.onValueChanged.AddListener(v => handler()); break;
+            case Dropdown dropdown: dropdown.onValueChanged.AddListener(v => handler()); break;
+            case InputField field: field.onValueChanged.AddListener(v => handler()); break;
+        }
+        return control;
     }
 }

@@ -22,7 +22,6 @@ namespace UnityEngine
         public override string ToString() => name;
         internal Object ShallowCopy() => (Object)MemberwiseClone();
 
-        public static T Instantiate<T>(T original) where T : Object => (T)StandInEngine.Clone(original);
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
             Object copy = StandInEngine.Clone(original);
@@ -130,11 +129,9 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
         public override string name { get => gameObject.name; set => gameObject.name = value; }
-        public string tag { get => gameObject.tag; set => gameObject.tag = value; }
+        public string tag => gameObject.tag;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => gameObject.GetComponent(type);
         public T[] GetComponentsInChildren<T>() => gameObject.GetComponentsInChildren<T>();
-        public void SendMessage(string methodName) => gameObject.SendMessage(methodName);
     }
 
     public class Behaviour : Component
@@ -155,9 +152,7 @@ namespace UnityEngine
         Transform parentTransform;
         internal readonly List<Transform> children = new List<Transform>();
 
-        public Transform parent { get => parentTransform; set => SetParent(value); }
-        public int childCount => children.Count;
-        public Transform GetChild(int index) => children[index];
+        public Transform parent => parentTransform;
         public Vector3 localPosition { get => localPos; set => localPos = value; }
         public Quaternion localRotation { get => localRot; set => localRot = value.Normalized(); }
         public Vector3 localScale { get => localScl; set => localScl = value; }
@@ -180,7 +175,7 @@ namespace UnityEngine
             set => localRot = parent == null ? value.Normalized() : (Quaternion.Inverse(parent.rotation) * value).Normalized();
         }
 
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
+        public Vector3 eulerAngles => rotation.eulerAngles;
 
         public void SetParent(Transform newParent) => SetParent(newParent, true);
 
@@ -223,7 +218,7 @@ namespace UnityEngine
 
     [AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Field)]
-    public class HeaderAttribute : Attribute { public readonly string header; public HeaderAttribute(string header) { this.header = header; } }
+    public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
     [AttributeUsage(AttributeTargets.Method)]
     public class ContextMenu : Attribute { public ContextMenu(string itemName) { } }
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]

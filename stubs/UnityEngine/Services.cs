@@ -118,7 +118,7 @@ namespace UnityEngine
         public static int height => 1080;
     }
 
-    public enum EventType { Repaint, Layout }
+    public enum EventType { Repaint }
 
     public class Event
     {

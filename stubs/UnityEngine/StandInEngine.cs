@@ -116,7 +116,7 @@ namespace UnityEngine
         }
 
         /// <summary>Calls a method with no arguments by name, public or not; a returned routine runs as a coroutine.</summary>
-        public static object Invoke(Component c, string method)
+        internal static object Invoke(Component c, string method)
         {
             var key = (c.GetType(), method);
             if (!methods.TryGetValue(key, out MethodInfo m))
