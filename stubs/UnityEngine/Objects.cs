@@ -116,12 +116,6 @@ namespace UnityEngine
             g.AddComponent<Renderer>().material = new Material { name = "Default-Material" };
             return g;
         }
-
-        public void SendMessage(string methodName)
-        {
-            foreach (Component c in components.ToArray())
-                StandInEngine.Invoke(c, methodName);
-        }
     }
 
     public class Component : Object
