@@ -176,9 +176,11 @@ public class TestCamera : MonoBehaviour {
 			// && binds before ||. A lost car is replaced after TimeToChangeFirstTarget, a living
 			// one after TimeToChangeNextTarget; defaults give 5 s and 15 s.
 			if(timing > TimeToChangeFirstTarget && !playerCar || timing > TimeToChangeNextTarget && timeToChange){ //IF TIMER TIMEOD THEN CHANGE VEHICEL
-				// Flags are cleared on the outgoing car before scriptCar is reassigned below.
-				scriptCar.restartDashBoard = false; // DESTROY CRASH DASBOARD OBJECTS
-				scriptCar.enableBar = false; // IF ENABLE BAR , DESTROYS ALL BARS
+				// Flags are cleared on the outgoing car, if there is one, before scriptCar is reassigned below.
+				if(scriptCar){
+					scriptCar.restartDashBoard = false; // DESTROY CRASH DASBOARD OBJECTS
+					scriptCar.enableBar = false; // IF ENABLE BAR , DESTROYS ALL BARS
+				}
 				timerx = true; // ENABLE TIMER
 				//NEW PLACEMENT
 				//GET ALL TARGETS NAMES
@@ -234,6 +236,8 @@ public class TestCamera : MonoBehaviour {
 				}
 				// Needs a miniMapManager and an object tagged "HealthBar" in the scene.
 				FindObjectOfType<miniMapManager>().starting = true;
+				if(GetComponent<RCCCamManager>())
+					GetComponent<RCCCamManager>().target = playerCar;
 				scriptCar = playerCar.GetComponent<RCCCarControllerV2> (); // GETTING RCCCarControllerV2
 				scriptCar.enableBar = true; // ENABLE CRASH BAR FOR FIRST VEHICLE
 				scriptCar.HealthBar = GameObject.FindGameObjectWithTag("HealthBar").GetComponent<Scrollbar>();

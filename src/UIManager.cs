@@ -132,7 +132,9 @@ public class UIManager : MonoBehaviour {
         if (!PlayerPrefs.HasKey ("SetCamA")) {
             PlayerPrefs.SetFloat ("SetCamA", SetCamA);
         }
-        // Maps a saved value back to 0..1; a distance of 8 gives (8-4)/(12-4) = 0.5.
+        // A slider raises no change for a value it already has, so the camera takes the saved
+        // values first. Maps a saved value back to 0..1; a distance of 8 gives (8-4)/(12-4) = 0.5.
+        CameraSettingsSaved ();
         DistanceSlider.value = (PlayerPrefs.GetFloat ("SetCamD") - SetCamD1) / (SetCamD2 - SetCamD1);
         HeightSlider.value = (PlayerPrefs.GetFloat ("SetCamH") - SetCamH1) / (SetCamH2 - SetCamH1);
         AngleSlider.value = (PlayerPrefs.GetFloat ("SetCamA") - SetCamA1) / (SetCamA2 - SetCamA1);
@@ -152,6 +154,8 @@ public class UIManager : MonoBehaviour {
         // Sound volume is saved on a 0..5 scale, so it is divided by 5 for the slider; 2.5 saved
         // shows as 0.5.
         SoundsSlider.value = PlayerPrefs.GetFloat ("soundvolume") / 5f;
+        SliderMusic ();
+        SliderSounds ();
         // Slow motion defaults to on when no choice has been saved.
         SlowMotionToggle.isOn = (PlayerPrefs.HasKey ("isSlowMotion")? PlayerPrefs.GetInt ("isSlowMotion") == 1? true : false : true);
         ToggleSlowMotion ();

@@ -85,6 +85,10 @@ public class RaceTests
         Assert.Equal(1, PlayerPrefs.GetInt("DefaultCam"));
         Run("set MainCamera RCCCarCamera.distance 11", "call Canvas UIManager.OnChangeCarCameraSettings");
         Assert.Equal(7f, CarCamera.distance);
+        Run("slide DistanceSlider 0", "click ButtonBack", "click ButtonRestart", "wait 2");
+        Assert.Equal(4f, CarCamera.distance);
+        Assert.Equal(4f, PlayerPrefs.GetFloat("SetCamD"));
+        Assert.False(Get<Toggle>("DefaultCamToggle").isOn);
     }
 
     [Fact]
@@ -100,8 +104,10 @@ public class RaceTests
     [Fact]
     public void InRaceVolumeSlidersReachTheCameraAndCars()
     {
-        Fighting();
-        Run("click ButtonPause", "click ButtonSettings", "slide MusicsSlider 0.4", "slide SoundsSlider 0.2");
+        Menu();
+        Run("click ButtonSettings", "slide MusicSlider 0", "slide SoundSlider 0", "load Game", "wait");
+        Assert.Equal((0f, 0f), (CarCamera.maxMusicsVolume, CarCamera.maxSoundsVolume));
+        Run("wait 260", "click ButtonPause", "click ButtonSettings", "slide MusicsSlider 0.4", "slide SoundsSlider 0.2");
         Assert.Equal(0.4f, Get<AudioSource>("MainCamera").volume, 3);
         Assert.Equal(0.4f, PlayerPrefs.GetFloat("musicvolume"), 3);
         Assert.Equal(1f, Get<AudioSource>("Buggy").volume, 3);

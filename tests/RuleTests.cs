@@ -84,7 +84,7 @@ public class RuleTests
     public void WithNoCarTheTestCameraAndMiniMapRunOn()
     {
         Fresh("Test");
-        string printed = Run("destroy CarA", "destroy CarB", "destroy CarC", "wait 100");
+        string printed = Run("destroy CarA", "destroy CarB", "destroy CarC", "wait 300");
         Assert.Contains("There aren't any cars", printed);
         Assert.DoesNotContain("error", printed);
         Assert.Equal(new Vector3(0, 5, -10), Obj("MainCamera").transform.position);

@@ -24,6 +24,8 @@ public class TestSceneTests
         Run("wait 20");
         Assert.True(testCamera.playerCar);
         Assert.Same(Get<UnityEngine.UI.Scrollbar>("HealthBar"), testCamera.playerCar.GetComponent<RCCCarControllerV2>().HealthBar);
+        Assert.Same(testCamera.playerCar, Get<RCCCarCamera>("MainCamera").playerCar);
+        Assert.Equal(testCamera.playerCar.position.x, Obj("PlayerArrow").transform.position.x, 3);
         Assert.False(oldArrow);
         Run("key escape", "wait");
         Assert.Equal("Menu", StandInEngine.SceneName);
