@@ -2,21 +2,56 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
+using System.IO;
+using System.Linq;
 
 namespace UnityEngine
 {
-    /// <summary>Kept in memory for the run.</summary>
+    /// <summary>
+    /// Kept in PlayerPrefs.txt in the program's build folder, one "key<TAB>kind<TAB>value" a line: read at
+    /// first use, written on each change.
+    /// </summary>
     public static class PlayerPrefs
     {
-        static readonly Dictionary<string, object> values = new Dictionary<string, object>();
+        static readonly string file = Path.Combine(AppContext.BaseDirectory, "PlayerPrefs.txt");
+        static Dictionary<string, object> saved;
+
+        static Dictionary<string, object> values
+        {
+            get
+            {
+                if (saved != null) return saved;
+                saved = new Dictionary<string, object>();
+                if (File.Exists(file))
+                    foreach (string[] line in File.ReadAllLines(file).Select(l => l.Split('\t', 3)).Where(l => l.Length == 3))
+                        saved[line[0]] = line[1] == "int" ? int.Parse(line[2], CultureInfo.InvariantCulture)
+                            : line[1] == "float" ? float.Parse(line[2], CultureInfo.InvariantCulture) : (object)line[2];
+                return saved;
+            }
+        }
+
+        static void Set(string key, object value)
+        {
+            values[key] = value;
+            Write();
+        }
+
+        static void Write() => File.WriteAllLines(file, values.Select(v => v.Key + "\t" + (v.Value is int ? "int" : v.Value is float ? "float" : "string")
+            + "\t" + Convert.ToString(v.Value, CultureInfo.InvariantCulture)));
+
         public static bool HasKey(string key) => values.ContainsKey(key);
         public static int GetInt(string key) => values.TryGetValue(key, out object v) && v is int i ? i : 0;
         public static float GetFloat(string key) => values.TryGetValue(key, out object v) && v is float f ? f : 0f;
         public static string GetString(string key) => values.TryGetValue(key, out object v) && v is string s ? s : "";
-        public static void SetInt(string key, int value) => values[key] = value;
-        public static void SetFloat(string key, float value) => values[key] = value;
-        public static void SetString(string key, string value) => values[key] = value;
-        public static void DeleteAll() => values.Clear();
+        public static void SetInt(string key, int value) => Set(key, value);
+        public static void SetFloat(string key, float value) => Set(key, value);
+        public static void SetString(string key, string value) => Set(key, value);
+        public static void DeleteAll()
+        {
+            values.Clear();
+            Write();
+        }
     }
 
     public static class Time
