@@ -115,7 +115,10 @@ namespace UnityEngine
             foreach (Transform child in g.transform.children.ToList()) Activate(child.gameObject);
         }
 
-        /// <summary>Calls a method with no arguments by name, public or not; a returned routine runs as a coroutine.</summary>
+        /// <summary>
+        /// Calls a method with no arguments by name, public or not; a returned routine runs as a coroutine. An
+        /// error is printed as one line and the frame goes on, as the engine logs it.
+        /// </summary>
         internal static object Invoke(Component c, string method)
         {
             var key = (c.GetType(), method);
@@ -127,9 +130,17 @@ namespace UnityEngine
                 methods[key] = m;
             }
             if (m == null) return null;
-            object result = m.Invoke(c, null);
-            if (result is IEnumerator routine && c is MonoBehaviour mb) mb.StartCoroutine(routine);
-            return result;
+            try
+            {
+                object result = m.Invoke(c, null);
+                if (result is IEnumerator routine && c is MonoBehaviour mb) mb.StartCoroutine(routine);
+                return result;
+            }
+            catch (TargetInvocationException e)
+            {
+                Console.WriteLine("error: " + e.InnerException.GetType().Name + ": " + e.InnerException.Message);
+                return null;
+            }
         }
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
