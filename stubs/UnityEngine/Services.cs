@@ -15,21 +15,10 @@ namespace UnityEngine
     public static class PlayerPrefs
     {
         static readonly string file = Path.Combine(AppContext.BaseDirectory, "PlayerPrefs.txt");
-        static Dictionary<string, object> saved;
-
-        static Dictionary<string, object> values
-        {
-            get
-            {
-                if (saved != null) return saved;
-                saved = new Dictionary<string, object>();
-                if (File.Exists(file))
-                    foreach (string[] line in File.ReadAllLines(file).Select(l => l.Split('\t', 3)).Where(l => l.Length == 3))
-                        saved[line[0]] = line[1] == "int" ? int.Parse(line[2], CultureInfo.InvariantCulture)
-                            : line[1] == "float" ? float.Parse(line[2], CultureInfo.InvariantCulture) : (object)line[2];
-                return saved;
-            }
-        }
+        static readonly Dictionary<string, object> values = File.Exists(file)
+            ? File.ReadAllLines(file).Select(l => l.Split('\t', 3)).Where(l => l.Length == 3).ToDictionary(l => l[0], l => l[1] == "int"
+                ? int.Parse(l[2], CultureInfo.InvariantCulture) : l[1] == "float" ? float.Parse(l[2], CultureInfo.InvariantCulture) : (object)l[2])
+            : new Dictionary<string, object>();
 
         static void Set(string key, object value)
         {

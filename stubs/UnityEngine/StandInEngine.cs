@@ -119,7 +119,7 @@ namespace UnityEngine
         /// Calls a method with no arguments by name, public or not; a returned routine runs as a coroutine. An
         /// error is printed as one line and the frame goes on, as the engine logs it.
         /// </summary>
-        internal static object Invoke(Component c, string method)
+        internal static void Invoke(Component c, string method)
         {
             var key = (c.GetType(), method);
             if (!methods.TryGetValue(key, out MethodInfo m))
@@ -129,17 +129,14 @@ namespace UnityEngine
                     m = t.GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
                 methods[key] = m;
             }
-            if (m == null) return null;
+            if (m == null) return;
             try
             {
-                object result = m.Invoke(c, null);
-                if (result is IEnumerator routine && c is MonoBehaviour mb) mb.StartCoroutine(routine);
-                return result;
+                if (m.Invoke(c, null) is IEnumerator routine && c is MonoBehaviour mb) mb.StartCoroutine(routine);
             }
             catch (TargetInvocationException e)
             {
                 Console.WriteLine("error: " + e.InnerException.GetType().Name + ": " + e.InnerException.Message);
-                return null;
             }
         }
 
