@@ -114,6 +114,8 @@ namespace UnityEngine
         {
             var g = new GameObject(type.ToString());
             g.AddComponent<Renderer>().material = new Material { name = "Default-Material" };
+            // A cube comes with a box collider, as in the engine.
+            g.AddComponent<BoxCollider>();
             return g;
         }
     }
