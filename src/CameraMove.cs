@@ -66,12 +66,11 @@ public class CameraMove : MonoBehaviour {
 					}
 				}
 			}
-			if (transform.eulerAngles != Target.eulerAngles) {//если угол поворота цели не равен углу поворота сдвигаемого объекта
-				// Abs makes rotation only ever increase the Euler angles, so it arrives by
-				// wrapping past 360 when the target is below the current angle.
-				resRA = Mathf.Abs (transform.eulerAngles.x - Target.eulerAngles.x);//определение оставшегося расстояния по оси Х
-				resRB = Mathf.Abs (transform.eulerAngles.y - Target.eulerAngles.y);//определение оставшегося расстояния по оси У
-				resRC = Mathf.Abs (transform.eulerAngles.z - Target.eulerAngles.z);//определение оставшегося расстояния по оси Z
+			if (transform.eulerAngles != Target.eulerAngles || transform.position == Target.position) {//если угол поворота цели не равен углу поворота сдвигаемого объекта или объект уже в положении цели
+				// The signed gap turns each Euler angle up or down toward the target's.
+				resRA = Target.eulerAngles.x - transform.eulerAngles.x;//определение оставшегося расстояния по оси Х
+				resRB = Target.eulerAngles.y - transform.eulerAngles.y;//определение оставшегося расстояния по оси У
+				resRC = Target.eulerAngles.z - transform.eulerAngles.z;//определение оставшегося расстояния по оси Z
 				moveRA = resRA / speedRot;//определение шага сдвига по оси Х
 				moveRB = resRB / speedRot;//определение шага сдвига по оси У
 				moveRC = resRC / speedRot;//определение шага сдвига по оси Z
@@ -83,8 +82,8 @@ public class CameraMove : MonoBehaviour {
 					if (Mathf.Abs(transform.eulerAngles.y - Target.eulerAngles.y) < 0.01f) {//снижение точности по оси У
 						if (Mathf.Abs(transform.eulerAngles.z - Target.eulerAngles.z) < 0.01f) {//снижение точности по оси Z (если все три условия выполняются)
 							transform.rotation = Quaternion.Euler(Target.eulerAngles.x, Target.eulerAngles.y, Target.eulerAngles.z);//присваивание слаживаемой цели целевой позиции
-							// Lights go off only after the rotation lands; a camera already at the
-							// target rotation never turns them off.
+							// Lights go off once the rotation lands; a camera already at the target
+							// rotation turns them off when it reaches the position.
 							for (int j = 0; j < Lights.Length; j++) {
 								Lights[j].GetComponent <Light> ().enabled = false;
 							}
@@ -119,10 +118,10 @@ public class CameraMove : MonoBehaviour {
 						}
 					}
 				}
-				if (transform.eulerAngles != WorkTargets[(n)].eulerAngles) {
-					resRA = Mathf.Abs (transform.eulerAngles.x - WorkTargets[(n)].eulerAngles.x);
-					resRB = Mathf.Abs (transform.eulerAngles.y - WorkTargets[(n)].eulerAngles.y);
-					resRC = Mathf.Abs (transform.eulerAngles.z - WorkTargets[(n)].eulerAngles.z);
+				if (transform.eulerAngles != WorkTargets[(n)].eulerAngles || transform.position == WorkTargets[(n)].position) {
+					resRA = WorkTargets[(n)].eulerAngles.x - transform.eulerAngles.x;
+					resRB = WorkTargets[(n)].eulerAngles.y - transform.eulerAngles.y;
+					resRC = WorkTargets[(n)].eulerAngles.z - transform.eulerAngles.z;
 					moveRA = resRA/speedRot;
 					moveRB = resRB/speedRot;
 					moveRC = resRC/speedRot;

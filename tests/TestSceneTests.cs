@@ -44,6 +44,24 @@ public class TestSceneTests
         Assert.Equal(new Vector3(20, 30, 0), camera.eulerAngles, new VectorNear());
         Assert.False(Get<CameraMove>("FlyCamera").startMoving);
         Assert.False(Get<Light>("Lamp").enabled);
+
+        // Starting at the first target's rotation, then turning down to the second's.
+        Fresh("Test");
+        camera = Obj("FlyCamera").transform;
+        camera.rotation = Quaternion.Euler(10, 0, 0);
+        Obj("CameraTarget2").transform.rotation = Quaternion.Euler(0, 30, 0);
+        Run("wait 300");
+        Assert.True(Vector3.Distance(camera.position, new Vector3(5, 6, -10)) < 0.1f);
+        Assert.Equal(new Vector3(0, 30, 0), camera.eulerAngles, new VectorNear());
+        Assert.False(Get<Light>("Lamp").enabled);
+
+        // One target whose rotation the camera already has.
+        Fresh("Test");
+        Run("set FlyCamera CameraMove.OneTarget true");
+        Obj("FlyCamera").transform.rotation = Quaternion.Euler(20, 30, 0);
+        Run("wait 300");
+        Assert.Equal(new Vector3(5, 6, -10), Obj("FlyCamera").transform.position);
+        Assert.False(Get<Light>("Lamp").enabled);
     }
 
     [Fact]
