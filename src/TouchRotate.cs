@@ -32,8 +32,7 @@ public class TouchRotate : MonoBehaviour {
 				Auto ();
 	}
 	/// <summary>
-	/// Takes the car list from the CarManager and records each car's position once, which the drag
-	/// tests compare against.
+	/// Takes the car list from the CarManager and records each car's starting position once.
 	/// </summary>
 	void Init () {
 		Targets = FindObjectOfType<CarManager>().cars;
@@ -48,22 +47,22 @@ public class TouchRotate : MonoBehaviour {
 				// Если состояние объекта говорит о том, что палец находится в движении
 				if (Input.GetTouch(0).phase == TouchPhase.Moved) {
 					// Определяем размер смещения пальца по вертикали
-					float touchLengthY = (new Vector3(0f, newTouch.deltaPosition.y, 0f) - new Vector3(0f, startPos[i].y, 0f)).magnitude;
+					float touchLengthY = new Vector3(0f, newTouch.deltaPosition.y, 0f).magnitude;
 					if (touchLengthY > 0f) { 
 						// Sign never returns zero in Unity, so this test always passes once the
 						// length check above does.
-						float isTouchUp = Mathf.Sign(newTouch.deltaPosition.y - startPos[i].y);
+						float isTouchUp = Mathf.Sign(newTouch.deltaPosition.y);
 						if (isTouchUp > 0f || isTouchUp < 0f) { 
 							vertical = true;
 							horizontal = false;
 						}
 					}
 					// Определяем размер смещения пальца по горизонтали
-					float touchLengthX = (new Vector3(newTouch.deltaPosition.x, 0f, 0f) - new Vector3(startPos[i].x, 0f, 0f)).magnitude;
+					float touchLengthX = new Vector3(newTouch.deltaPosition.x, 0f, 0f).magnitude;
 					// The horizontal check runs after the vertical one, so when a drag moves on
 					// both axes the horizontal choice wins.
 					if (touchLengthX > 0f) {
-						float isTouchLeftRight = Mathf.Sign(newTouch.deltaPosition.x - startPos[i].x);
+						float isTouchLeftRight = Mathf.Sign(newTouch.deltaPosition.x);
 						if (isTouchLeftRight > 0f || isTouchLeftRight < 0f) { 
 							horizontal = true;
 							vertical = false;

@@ -195,6 +195,9 @@ public class MenuTests
         Assert.Equal((yaw + 0.5f) % 360f, car.eulerAngles.y, 2);
         Run("touch 10 0", "wait");
         Assert.Equal((yaw + 360f - 1.5f) % 360f, car.eulerAngles.y, 2);
+        Transform parked = Obj("Pickup").transform;
+        Run("touch 0 10", "wait");
+        Assert.InRange(parked.eulerAngles.x, 357f, 359f);
         Run("click ButtonStart");
         yaw = car.eulerAngles.y;
         Run("wait 5");
