@@ -51,7 +51,7 @@ public class miniMapManager : MonoBehaviour {
 				Destroy (MainArrow);
 			//Create the main camera arrow, don't edit to make it face in a specific direction
 			MainArrow = GameObject.CreatePrimitive (PrimitiveType.Cube);
-			Destroy (MainArrow.GetComponent<MeshCollider> ());
+			Destroy (MainArrow.GetComponent<BoxCollider> ());
 			//Make the layer Gui so instead of rendering in the normal camera views, it renders only in the Gui
 			MainArrow.layer = 10;
 			MainArrow.name = "PlayerArrow";
@@ -118,7 +118,7 @@ public class miniMapManager : MonoBehaviour {
 					// The player's car gets no enemy arrow, and its slot stays null.
 					if(Targets[g].transform != GameObject.FindGameObjectWithTag("MainCamera").GetComponent<RCCCarCamera>().playerCar) {
 						EnemyArrows[g] = GameObject.CreatePrimitive(PrimitiveType.Cube);
-						Destroy(EnemyArrows[g].GetComponent<MeshCollider>());
+						Destroy(EnemyArrows[g].GetComponent<BoxCollider>());
 						EnemyArrows[g].layer = 10;
 						EnemyArrows[g].name = ("EnemyArrow#" + g);
 						EnemyArrows[g].AddComponent <EnemyArrowsFollow>();

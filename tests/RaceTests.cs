@@ -186,6 +186,8 @@ public class RaceTests
         Assert.Equal(new Vector3(0, 10, 10), Obj("PlayerArrow").transform.position);
         Assert.Null(Obj("EnemyArrow#1"));
         Assert.Equal(new Vector3(20, 5, 0), Obj("EnemyArrow#2").transform.position);
+        Assert.Null(Get<BoxCollider>("PlayerArrow"));
+        Assert.Null(Get<BoxCollider>("EnemyArrow#2"));
         Texture2D arrow = (Texture2D)Get<Renderer>("EnemyArrow#2").material.mainTexture;
         Assert.NotEqual(new Color(0.453f, 0.453f, 0.453f, 0.15f), arrow.GetPixel(0, 0));
         Assert.Contains("texture MiniMapBorder at (x:19.20, y:270.00, width:378.00, height:378.00)", StandInEngine.Drawn);

@@ -15,7 +15,6 @@ namespace UnityEngine
 
     public class Light : Behaviour { }
     public class AudioListener : Behaviour { }
-    public class MeshCollider : Component { }
     public class BoxCollider : Component { }
 
     public class Rigidbody : Component
