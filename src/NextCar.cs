@@ -79,7 +79,7 @@ public class NextCar : MonoBehaviour
                 {
                     // The old car is parked at (carID, carID, carID) with physics off.
                     cars[carID].position = new Vector3(carID, carID, carID);
-                    cars[carID].localRotation = new Quaternion(0, 0, 0, 0);
+                    cars[carID].localRotation = Quaternion.identity;
                     cars[carID].GetComponent<Rigidbody>().isKinematic = true;
 
                     // Car index wraps around both ends, e.g. stepping +1 from the last car gives
