@@ -34,8 +34,8 @@ public class MainArrowFollow : MonoBehaviour {
 				rotX = 0f;
 				rotY = Target.transform.eulerAngles.y + 180f;
 				posY = 10;
-			} else {
-				// Without aim, the arrow keeps its current height, replacing cam's 100.
+			} else if (!cam) {
+				// Without aim or cam, the arrow keeps its current height.
 				posY = transform.position.y;
 			}
 

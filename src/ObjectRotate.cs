@@ -13,6 +13,8 @@ public class ObjectRotate : MonoBehaviour
     void Start()
     {
         rotate = new Quaternion[Targets.Length];
+        for (int i = 0; i < rotate.Length; i++)
+            rotate[i] = Quaternion.identity;
     }
 
     void Update()

@@ -128,7 +128,7 @@ public class TestCamera : MonoBehaviour {
 	}
 	
 	void Update (){
-		if(Input.GetKeyDown(KeyCode.Space)){
+		if(Input.GetKeyDown(KeyCode.Space) && playerCar){
 			// Space lifts the car 5 units straight up.
 			playerCar.transform.position = new Vector3(playerCar.transform.position.x , playerCar.transform.position.y + 5, playerCar.transform.position.z );
 		}

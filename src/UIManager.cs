@@ -305,20 +305,20 @@ public class UIManager : MonoBehaviour {
 
     /// <summary>
     /// Timeline with the Update arguments 1, 3, 1: title for 0..1 s, then 3, 2, 1 until 4 s, the
-    /// start text until 5 s, then the text is hidden. Instants exactly on a boundary fall through
-    /// to hiding.
+    /// start text until 5 s, then the text is hidden. An instant exactly on a boundary starts the
+    /// next step.
     /// </summary>
     public void CountDown (string StartText, float DurationStartText, float TimeToStart, string StartedText, float DurationStartedText) {
         if (startCountText.enabled) {
             timer += Time.deltaTime;
             if (timer < DurationStartText) {
                 startCountText.text = StartText;
-            } else if (timer > DurationStartText && timer < TimeToStart + DurationStartText) {
+            } else if (timer >= DurationStartText && timer < TimeToStart + DurationStartText) {
                 // Truncation plus one gives the seconds left rounded up; at 1.2 s there are 2.8 s
                 // left, shown as 3.
                 int timerFloor = (int)(DurationStartText + TimeToStart - timer);
                 startCountText.text = (timerFloor + 1).ToString ();
-            } else if (timer > TimeToStart + DurationStartText && timer < TimeToStart + DurationStartText + DurationStartedText) {
+            } else if (timer >= TimeToStart + DurationStartText && timer < TimeToStart + DurationStartText + DurationStartedText) {
                 startCountText.text = StartedText;
                 // This branch runs every frame for its whole second, so targets and controls are
                 // re-enabled repeatedly.

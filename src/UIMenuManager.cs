@@ -535,6 +535,7 @@ public class UIMenuManager : MonoBehaviour
         MenuCars.SetActive(false);
         MenuArenas.SetActive(false);
         MenuMarket.SetActive(true);
+        MenuSettings.SetActive(false);
         touchRotate.enabled = false;
     }
     #endregion
