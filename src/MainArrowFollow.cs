@@ -9,7 +9,7 @@ public class MainArrowFollow : MonoBehaviour {
 	float rotX;
 	float rotY;
 	float rotZ;
-	Texture2D text;
+	Texture2D texture;
 	bool OneUpdate = true;
 
 	void Start () {
@@ -45,15 +45,15 @@ public class MainArrowFollow : MonoBehaviour {
 			transform.rotation = rotation;
 		} 
 		else if (name == "PlayerArrow" && OneUpdate){
-			text = new Texture2D (512, 512);
-			GetComponent<Renderer>().material.mainTexture = text;
+			texture = new Texture2D (512, 512);
+			GetComponent<Renderer>().material.mainTexture = texture;
 			Color fillColor = new Color(0.453f,0.453f,0.453f,0.25f);
-			for (int x = 0; x < text.height;x++) {
-				for(int y = 0; y < text.width;y++) {
-						text.SetPixel(y,x,fillColor);
+			for (int x = 0; x < texture.height;x++) {
+				for(int y = 0; y < texture.width;y++) {
+						texture.SetPixel(y,x,fillColor);
 				}
 			}
-			text.Apply();
+			texture.Apply();
 			OneUpdate = false;
 		}
 	}

@@ -20,26 +20,26 @@ public class miniMapManager : MonoBehaviour {
 	public float miniMapRadius = 3.5f;
 	public bool starting = false;
 	public Material mat;
-	Texture2D text;
+	Texture2D texture;
 	GameObject[] EnemyArrows;
-	GameObject[][] go;
-	string[] a;
+	GameObject[][] taggedObjects;
+	string[] tagNames;
 	public string[] TargetsTagNames;
-	int[] tempI;
-	int b = 0;
-	int c = 0;
+	int[] tagEnds;
+	int runningTotal = 0;
+	int totalSizeOfTargets = 0;
 	GameObject[] Targets;
 	bool createArrows = false;
 	GameObject MainArrow;
-	GameObject MMBG;
+	GameObject miniMapBackground;
 	
 	void Start () {
 
 		starting = true;
 		GameObject.FindGameObjectWithTag ("MiniMapCamera").GetComponent<Camera> ().orthographicSize = BackgroundSize;
-		MMBG = GameObject.FindGameObjectWithTag ("MiniMapBackground");
+		miniMapBackground = GameObject.FindGameObjectWithTag ("MiniMapBackground");
 		// The background scale tracks the camera size; BackgroundSize 50 gives a scale of 10.
-		MMBG.transform.localScale = new Vector3 (BackgroundSize / 5, MMBG.transform.localScale.y, BackgroundSize / 5);
+		miniMapBackground.transform.localScale = new Vector3 (BackgroundSize / 5, miniMapBackground.transform.localScale.y, BackgroundSize / 5);
 	}
 
 	// Update is called once per frame
@@ -60,52 +60,52 @@ public class miniMapManager : MonoBehaviour {
 			MainArrow.GetComponent<Renderer> ().material = mat;
 			// Arrows scale with the map; BackgroundSize 50 gives 1.
 			MainArrow.transform.localScale = new Vector3 (BackgroundSize / 50, MainArrow.transform.localScale.y, BackgroundSize / 50);
-			text = new Texture2D (512, 512);
-			MainArrow.GetComponent<Renderer>().material.mainTexture = text;
+			texture = new Texture2D (512, 512);
+			MainArrow.GetComponent<Renderer>().material.mainTexture = texture;
 			Color fillColor = new Color(1,1,1,1);
-			for (int x = 0; x < text.height;x++) {
-				for(int y = 0; y < text.width;y++) {
-						text.SetPixel(y,x,fillColor);
+			for (int x = 0; x < texture.height;x++) {
+				for(int y = 0; y < texture.width;y++) {
+						texture.SetPixel(y,x,fillColor);
 				}
 			}
-			text.Apply();
+			texture.Apply();
 			
 			if (TargetsTagNames.Length != 0) {
-				a = new string[TargetsTagNames.Length];
+				tagNames = new string[TargetsTagNames.Length];
 				for (int i = 0; i < TargetsTagNames.Length; i++) {
-					a[i] = TargetsTagNames[i];
+					tagNames[i] = TargetsTagNames[i];
 				}
 			}
-			else { a = new string[]{"Player"};}
+			else { tagNames = new string[]{"Player"};}
 				//if there is no target, default to player
-			go = new GameObject[a.Length][];
-			tempI = new int[a.Length];	
-			c = 0;
-			b = 0;
+			taggedObjects = new GameObject[tagNames.Length][];
+			tagEnds = new int[tagNames.Length];	
+			totalSizeOfTargets = 0;
+			runningTotal = 0;
 			//find all active targets to be viewed by one camera
-			for(int j = 0; j < a.Length; j++) {
+			for(int j = 0; j < tagNames.Length; j++) {
 				// This first pass counts every tagged object so Targets can be sized before it is
 				// filled.
-				int tempLength = GameObject.FindGameObjectsWithTag(a[j]).Length;
-				c += tempLength;
+				int tempLength = GameObject.FindGameObjectsWithTag(tagNames[j]).Length;
+				totalSizeOfTargets += tempLength;
 			}
-			if (c != 0) {
-				Targets = new GameObject[c];
-				for(int h = 0; h < a.Length; h++) {
-					int tempLength = GameObject.FindGameObjectsWithTag(a[h]).Length;
-					go[h] = new GameObject[tempLength];
-					go[h] = GameObject.FindGameObjectsWithTag(a[h]);
-					b +=tempLength;
-					// Running total: tags with 2 and 3 objects give tempI {2, 5}, so the second
+			if (totalSizeOfTargets != 0) {
+				Targets = new GameObject[totalSizeOfTargets];
+				for(int h = 0; h < tagNames.Length; h++) {
+					int tempLength = GameObject.FindGameObjectsWithTag(tagNames[h]).Length;
+					taggedObjects[h] = new GameObject[tempLength];
+					taggedObjects[h] = GameObject.FindGameObjectsWithTag(tagNames[h]);
+					runningTotal +=tempLength;
+					// Running total: tags with 2 and 3 objects give tagEnds {2, 5}, so the second
 					// tag fills slots 2 to 4.
-					tempI[h] = b;
+					tagEnds[h] = runningTotal;
 					for(int g = 0; g <  tempLength; g++) {
 
 						if(h == 0) {
-							Targets[g] = go[0][g];
+							Targets[g] = taggedObjects[0][g];
 						}
 						else {
-							Targets[g + tempI[h-1]] = go[h][g];
+							Targets[g + tagEnds[h-1]] = taggedObjects[h][g];
 						}
 					}
 				}
@@ -126,8 +126,8 @@ public class miniMapManager : MonoBehaviour {
 						EnemyArrows[g].transform.localScale = new Vector3 (BackgroundSize / 50, EnemyArrows[g].transform.localScale.y, BackgroundSize / 50);
 						EnemyArrows[g].GetComponent<Renderer> ().material = mat;
 
-						text = new Texture2D (512, 512);
-						EnemyArrows[g].GetComponent<Renderer>().material.mainTexture = text;
+						texture = new Texture2D (512, 512);
+						EnemyArrows[g].GetComponent<Renderer>().material.mainTexture = texture;
 						Color[] ColorsArray = new Color[6];
 	
 						// The integer Random.Range excludes its upper bound, so these channels
@@ -141,12 +141,12 @@ public class miniMapManager : MonoBehaviour {
 
 						int RColor = Random.Range(0,ColorsArray.Length);
 						
-						for (int x = 0; x < text.height;x++) {
-							for(int y = 0; y < text.width;y++) {
-									text.SetPixel(y,x,ColorsArray[RColor]);
+						for (int x = 0; x < texture.height;x++) {
+							for(int y = 0; y < texture.width;y++) {
+									texture.SetPixel(y,x,ColorsArray[RColor]);
 							}
 						}
-						text.Apply();
+						texture.Apply();
 					}
 				}
 			}
@@ -155,7 +155,7 @@ public class miniMapManager : MonoBehaviour {
 		}
 
 		if (EditBGSize) {
-			MMBG.transform.localScale = new Vector3(BackgroundSize / 5,MMBG.transform.localScale.y,BackgroundSize / 5);
+			miniMapBackground.transform.localScale = new Vector3(BackgroundSize / 5,miniMapBackground.transform.localScale.y,BackgroundSize / 5);
 		}
 	}
 	void OnGUI () {
