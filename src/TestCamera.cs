@@ -21,16 +21,16 @@ public class TestCamera : MonoBehaviour {
 	Camera cam;
 	float defaultHeight;
 	float tiltAngle;
-	GameObject[][] go;
-	string[] directions;
+	GameObject[][] taggedObjects;
+	string[] tagNames;
 	public string[] TargetsTagNames;
-	int[] tempI;
-	int tempI_;
+	int[] tagEnds;
+	int runningTotal;
 	int totalSizeOfTargets;
 	GameObject[] Targets;
 	RCCCarControllerV2 scriptCar;
 	float timing = 0;
-	bool timerx = true;
+	bool resetTimer = true;
 	public float TimeToChangeFirstTarget = 5f;
 	public float TimeToChangeNextTarget = 15f;
 	bool timeToChange = false;
@@ -43,43 +43,43 @@ public class TestCamera : MonoBehaviour {
 		if(!playerCar){
 			//GET ALL TARGETS NAMES
 			if(TargetsTagNames.Length > 0){
-				directions = new string[TargetsTagNames.Length];
+				tagNames = new string[TargetsTagNames.Length];
 				for(int i = 0; i < TargetsTagNames.Length; i++){
-					directions[i] = TargetsTagNames[i];
+					tagNames[i] = TargetsTagNames[i];
 				}
 			}else{
-				directions = new string[]{"Player"}; //DEFAULT PLAYER TAG
+				tagNames = new string[]{"Player"}; //DEFAULT PLAYER TAG
 			}
 
-			go = new GameObject[directions.Length][]; //GAMEOBJECT ARRAY DECLARED WITH DIRECTION SIZE
-			tempI = new int[directions.Length]; // SIZE WITH DIRECTIONS SIZE
+			taggedObjects = new GameObject[tagNames.Length][]; //GAMEOBJECT ARRAY DECLARED WITH TAG COUNT
+			tagEnds = new int[tagNames.Length]; // SIZE WITH TAG COUNT
 			totalSizeOfTargets = 0; //TO FIND AVAILABLE TARGET SIZE
-			tempI_ = 0;
+			runningTotal = 0;
 			// Counts every tag first so Targets can be sized once before it is filled.
-			for(int i = 0; i < directions.Length;i++){ //FIRST ADD ALL TARGET SIZES TO totalSizeOfTargets
-				int s = GameObject.FindGameObjectsWithTag(directions[i]).Length; //FIND GAMEOBJECTS WITH DIRECTION[i]
+			for(int i = 0; i < tagNames.Length;i++){ //FIRST ADD ALL TARGET SIZES TO totalSizeOfTargets
+				int s = GameObject.FindGameObjectsWithTag(tagNames[i]).Length; //FIND GAMEOBJECTS WITH tagNames[i]
 				totalSizeOfTargets = totalSizeOfTargets + s; //ADD TO TOTAL SIZE
 			}
 
 			// IF ANY VEHICLE AVAILABE
 			if(totalSizeOfTargets!= 0){
 				Targets = new GameObject[totalSizeOfTargets]; //DECLARE TARGETS SIZE AS totalSizeOfTargets
-				// TAKE TARGETS BY DIRECTIONS
-				for(int z = 0; z < directions.Length;z++){
-					int size = GameObject.FindGameObjectsWithTag(directions[z]).Length;
-					go[z] = new GameObject[size];
-					go[z] = GameObject.FindGameObjectsWithTag(directions[z]);
-					tempI_ += size;
-					tempI[z] = tempI_;
+				// TAKE TARGETS BY TAGS
+				for(int z = 0; z < tagNames.Length;z++){
+					int size = GameObject.FindGameObjectsWithTag(tagNames[z]).Length;
+					taggedObjects[z] = new GameObject[size];
+					taggedObjects[z] = GameObject.FindGameObjectsWithTag(tagNames[z]);
+					runningTotal += size;
+					tagEnds[z] = runningTotal;
 					for(int q = 0; q < size; q++){
 						if(z==0){
-							Targets[q] = go[0][q];
+							Targets[q] = taggedObjects[0][q];
 						}else{
 							
-							// tempI[z-1] is the running count of earlier tags, so each tag's
+							// tagEnds[z-1] is the running count of earlier tags, so each tag's
 							// objects follow the previous tag's. Tags with 3 and 2 objects give
-							// tempI {3,5} and fill Targets[3..4].
-							Targets[q + tempI[z-1]] = go[z][q];
+							// tagEnds {3,5} and fill Targets[3..4].
+							Targets[q + tagEnds[z-1]] = taggedObjects[z][q];
 							
 						}
 					}
@@ -162,14 +162,14 @@ public class TestCamera : MonoBehaviour {
 			// A destroyed car restarts the countdown once.
 			if(!playerCar && firstRun){// IF VEHICLE DESTROYED
 				firstRun = false; // ENABLE FIRTRUN RESULT VEHICLE RESTARTED OR CHANGED.
-				timerx = true; // ENABLE TIMER
+				resetTimer = true; // ENABLE TIMER
 			}
-			// timerx is set again after every switch, so cars keep changing every delay.
-			if(timerx){
+			// resetTimer is set again after every switch, so cars keep changing every delay.
+			if(resetTimer){
 				timeToChange = true; // TIME CHANGING VEHICLE ENABLED , THE DELAY DEDICATED BY USER
 				timing = 0; // TIMER
 				
-				timerx = false; // disable timer;
+				resetTimer = false; // disable timer;
 			}
 			
 				timing = timing + Time.deltaTime; //TIMER
@@ -181,43 +181,43 @@ public class TestCamera : MonoBehaviour {
 					scriptCar.restartDashBoard = false; // DESTROY CRASH DASBOARD OBJECTS
 					scriptCar.enableBar = false; // IF ENABLE BAR , DESTROYS ALL BARS
 				}
-				timerx = true; // ENABLE TIMER
+				resetTimer = true; // ENABLE TIMER
 				//NEW PLACEMENT
 				//GET ALL TARGETS NAMES
 				if(TargetsTagNames.Length > 0){
-					directions = new string[TargetsTagNames.Length];
+					tagNames = new string[TargetsTagNames.Length];
 					for(int i = 0; i < TargetsTagNames.Length; i++){
-						directions[i] = TargetsTagNames[i];
+						tagNames[i] = TargetsTagNames[i];
 					}
 				}else{
-					directions = new string[]{"Player"}; //DEFAULT PLAYER TAG
+					tagNames = new string[]{"Player"}; //DEFAULT PLAYER TAG
 				}
 
-				go = new GameObject[directions.Length][]; //GAMEOBJECT ARRAY DECLARED WITH DIRECTION SIZE
-				tempI = new int[directions.Length]; // SIZE WITH DIRECTIONS SIZE
+				taggedObjects = new GameObject[tagNames.Length][]; //GAMEOBJECT ARRAY DECLARED WITH TAG COUNT
+				tagEnds = new int[tagNames.Length]; // SIZE WITH TAG COUNT
 				totalSizeOfTargets = 0; //TO FIND AVAILABLE TARGET SIZE
-				tempI_ = 0;
-				for(int i = 0; i < directions.Length;i++){ //FIRST ADD ALL TARGET SIZES TO totalSizeOfTargets
-					int s = GameObject.FindGameObjectsWithTag(directions[i]).Length; //FIND GAMEOBJECTS WITH DIRECTION[i]
+				runningTotal = 0;
+				for(int i = 0; i < tagNames.Length;i++){ //FIRST ADD ALL TARGET SIZES TO totalSizeOfTargets
+					int s = GameObject.FindGameObjectsWithTag(tagNames[i]).Length; //FIND GAMEOBJECTS WITH tagNames[i]
 					totalSizeOfTargets = totalSizeOfTargets + s; //ADD TO TOTAL SIZE
 				}
 				// IF ANY VEHICLE AVAILABE
 				if(totalSizeOfTargets!= 0){
 					Targets = new GameObject[totalSizeOfTargets]; //DECLARE TARGETS SIZE AS totalSizeOfTargets
 
-					// TAKE TARGETS BY DIRECTIONS
-					for(int z = 0; z < directions.Length;z++){
-						int size = GameObject.FindGameObjectsWithTag(directions[z]).Length;
-						go[z] = new GameObject[size];
-						go[z] = GameObject.FindGameObjectsWithTag(directions[z]);
-						tempI_ += size;
-						tempI[z] = tempI_;
+					// TAKE TARGETS BY TAGS
+					for(int z = 0; z < tagNames.Length;z++){
+						int size = GameObject.FindGameObjectsWithTag(tagNames[z]).Length;
+						taggedObjects[z] = new GameObject[size];
+						taggedObjects[z] = GameObject.FindGameObjectsWithTag(tagNames[z]);
+						runningTotal += size;
+						tagEnds[z] = runningTotal;
 						for(int q = 0; q < size; q++){
 							if(z==0){
-								Targets[q] = go[0][q];
+								Targets[q] = taggedObjects[0][q];
 							}else{
 								
-								Targets[q + tempI[z-1]] = go[z][q];
+								Targets[q + tagEnds[z-1]] = taggedObjects[z][q];
 								
 							}
 						}
@@ -230,7 +230,7 @@ public class TestCamera : MonoBehaviour {
 				}else if(FindObjectOfType<RCCCarControllerV2>()){
 					playerCar = FindObjectOfType<RCCCarControllerV2> (). transform;
 				}else{
-					// timerx is already true, so the next step resets timing and waits a full
+					// resetTimer is already true, so the next step resets timing and waits a full
 					// delay before retrying.
 					return;
 				}
