@@ -16,7 +16,6 @@ public class TableSettings : MonoBehaviour
 
     void Awake()
     {
-        textSettings = new Text[GetComponentsInChildren<Text>().Length];
         textSettings = GetComponentsInChildren<Text>();
 
         foreach (Text textSetting in textSettings)

@@ -67,7 +67,6 @@ public class TestCamera : MonoBehaviour {
 				// TAKE TARGETS BY TAGS
 				for(int z = 0; z < tagNames.Length;z++){
 					int size = GameObject.FindGameObjectsWithTag(tagNames[z]).Length;
-					taggedObjects[z] = new GameObject[size];
 					taggedObjects[z] = GameObject.FindGameObjectsWithTag(tagNames[z]);
 					runningTotal += size;
 					tagEnds[z] = runningTotal;
@@ -208,7 +207,6 @@ public class TestCamera : MonoBehaviour {
 					// TAKE TARGETS BY TAGS
 					for(int z = 0; z < tagNames.Length;z++){
 						int size = GameObject.FindGameObjectsWithTag(tagNames[z]).Length;
-						taggedObjects[z] = new GameObject[size];
 						taggedObjects[z] = GameObject.FindGameObjectsWithTag(tagNames[z]);
 						runningTotal += size;
 						tagEnds[z] = runningTotal;

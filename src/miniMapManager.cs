@@ -93,7 +93,6 @@ public class miniMapManager : MonoBehaviour {
 				Targets = new GameObject[totalSizeOfTargets];
 				for(int h = 0; h < tagNames.Length; h++) {
 					int tempLength = GameObject.FindGameObjectsWithTag(tagNames[h]).Length;
-					taggedObjects[h] = new GameObject[tempLength];
 					taggedObjects[h] = GameObject.FindGameObjectsWithTag(tagNames[h]);
 					runningTotal +=tempLength;
 					// Running total: tags with 2 and 3 objects give tagEnds {2, 5}, so the second
