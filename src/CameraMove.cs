@@ -11,24 +11,24 @@ public class CameraMove : MonoBehaviour {
 	public Transform Target;
 	public Transform[] Targets;
 	private Transform[] WorkTargets;
-	private float posA;
-	private float posB;
-	private float posC;
-	private float rotA;
-	private float rotB;
-	private float rotC;
-	private float movePA;
-	private float movePB;
-	private float movePC;
-	private float moveRA;
-	private float moveRB;
-	private float moveRC;
-	private float resPA;
-	private float resPB;
-	private float resPC;
-	private float resRA;
-	private float resRB;
-	private float resRC;
+	private float posX;
+	private float posY;
+	private float posZ;
+	private float rotX;
+	private float rotY;
+	private float rotZ;
+	private float movePX;
+	private float movePY;
+	private float movePZ;
+	private float moveRX;
+	private float moveRY;
+	private float moveRZ;
+	private float resPX;
+	private float resPY;
+	private float resPZ;
+	private float resRX;
+	private float resRY;
+	private float resRZ;
 	public float speedPos;
 	public float speedRot;
 	private int n;//счетчик сменяемых Target
@@ -48,16 +48,16 @@ public class CameraMove : MonoBehaviour {
 	void Update () {
 		if (OneTarget == true) {//сдвиг камеры в определенную точку (true)
 			if (transform.position != Target.position) {//если положение цели не равно положению сдвигаемого объекта
-				resPA = Target.position.x - transform.position.x;//определение оставшегося расстояния по оси Х
-				resPB = Target.position.y - transform.position.y;//определение оставшегося расстояния по оси У
-				resPC = Target.position.z - transform.position.z;//определение оставшегося расстояния по оси Z
-				movePA = resPA/speedPos;//определение шага сдвига по оси Х
-				movePB = resPB/speedPos;//определение шага сдвига по оси У
-				movePC = resPC/speedPos;//определение шага сдвига по оси Z
-				posA = transform.position.x + movePA;//определение новой координаты по оси Х
-				posB = transform.position.y + movePB;//определение новой координаты по оси У
-				posC = transform.position.z + movePC;//определение новой координаты по оси Z
-				transform.position = new Vector3 (posA, posB, posC);//сдвиг сдвигаемого объекта на новые координаты (по камере позиция ставится с точностью до 2 знаков, по любой другой - до 6 знаков)
+				resPX = Target.position.x - transform.position.x;//определение оставшегося расстояния по оси Х
+				resPY = Target.position.y - transform.position.y;//определение оставшегося расстояния по оси У
+				resPZ = Target.position.z - transform.position.z;//определение оставшегося расстояния по оси Z
+				movePX = resPX/speedPos;//определение шага сдвига по оси Х
+				movePY = resPY/speedPos;//определение шага сдвига по оси У
+				movePZ = resPZ/speedPos;//определение шага сдвига по оси Z
+				posX = transform.position.x + movePX;//определение новой координаты по оси Х
+				posY = transform.position.y + movePY;//определение новой координаты по оси У
+				posZ = transform.position.z + movePZ;//определение новой координаты по оси Z
+				transform.position = new Vector3 (posX, posY, posZ);//сдвиг сдвигаемого объекта на новые координаты (по камере позиция ставится с точностью до 2 знаков, по любой другой - до 6 знаков)
 				if (Mathf.Abs (transform.position.x - Target.position.x) <= 0.01f) {//снижение точности по оси Х
 					if (Mathf.Abs(transform.position.y - Target.position.y) <= 0.01f) {//снижение точности по оси У
 						if (Mathf.Abs(transform.position.z - Target.position.z) <= 0.01f) {//снижение точности по оси Z (если все три условия выполняются)
@@ -68,16 +68,16 @@ public class CameraMove : MonoBehaviour {
 			}
 			if (transform.eulerAngles != Target.eulerAngles || transform.position == Target.position) {//если угол поворота цели не равен углу поворота сдвигаемого объекта или объект уже в положении цели
 				// The signed gap turns each Euler angle up or down toward the target's.
-				resRA = Target.eulerAngles.x - transform.eulerAngles.x;//определение оставшегося расстояния по оси Х
-				resRB = Target.eulerAngles.y - transform.eulerAngles.y;//определение оставшегося расстояния по оси У
-				resRC = Target.eulerAngles.z - transform.eulerAngles.z;//определение оставшегося расстояния по оси Z
-				moveRA = resRA / speedRot;//определение шага сдвига по оси Х
-				moveRB = resRB / speedRot;//определение шага сдвига по оси У
-				moveRC = resRC / speedRot;//определение шага сдвига по оси Z
-				rotA = transform.eulerAngles.x + moveRA;//определение новой координаты по оси Х
-				rotB = transform.eulerAngles.y + moveRB;//определение новой координаты по оси У
-				rotC = transform.eulerAngles.z + moveRC;//определение новой координаты по оси Z
-				transform.rotation = Quaternion.Euler (rotA, rotB, rotC);//сдвиг сдвигаемого объекта на новые координаты (по камере позиция ставится с точностью до 2 знаков, по любой другой - до 6 знаков)
+				resRX = Target.eulerAngles.x - transform.eulerAngles.x;//определение оставшегося расстояния по оси Х
+				resRY = Target.eulerAngles.y - transform.eulerAngles.y;//определение оставшегося расстояния по оси У
+				resRZ = Target.eulerAngles.z - transform.eulerAngles.z;//определение оставшегося расстояния по оси Z
+				moveRX = resRX / speedRot;//определение шага сдвига по оси Х
+				moveRY = resRY / speedRot;//определение шага сдвига по оси У
+				moveRZ = resRZ / speedRot;//определение шага сдвига по оси Z
+				rotX = transform.eulerAngles.x + moveRX;//определение новой координаты по оси Х
+				rotY = transform.eulerAngles.y + moveRY;//определение новой координаты по оси У
+				rotZ = transform.eulerAngles.z + moveRZ;//определение новой координаты по оси Z
+				transform.rotation = Quaternion.Euler (rotX, rotY, rotZ);//сдвиг сдвигаемого объекта на новые координаты (по камере позиция ставится с точностью до 2 знаков, по любой другой - до 6 знаков)
 				if (Mathf.Abs(transform.eulerAngles.x - Target.eulerAngles.x) < 0.01f) {//снижение точности по оси Х
 					if (Mathf.Abs(transform.eulerAngles.y - Target.eulerAngles.y) < 0.01f) {//снижение точности по оси У
 						if (Mathf.Abs(transform.eulerAngles.z - Target.eulerAngles.z) < 0.01f) {//снижение точности по оси Z (если все три условия выполняются)
@@ -100,16 +100,16 @@ public class CameraMove : MonoBehaviour {
 				WorkTargets [i] = Targets [i];}
 			if (WorkTargets.Length != 0 && startMoving == true) {
 				if (transform.position != WorkTargets[(n)].position) {
-					resPA = WorkTargets[(n)].position.x - transform.position.x;
-					resPB = WorkTargets[(n)].position.y - transform.position.y;
-					resPC = WorkTargets[(n)].position.z - transform.position.z;
-					movePA = resPA/speedPos;
-					movePB = resPB/speedPos;
-					movePC = resPC/speedPos;
-					posA = transform.position.x + movePA;
-					posB = transform.position.y + movePB;
-					posC = transform.position.z + movePC;
-					transform.position = new Vector3 (posA, posB, posC);
+					resPX = WorkTargets[(n)].position.x - transform.position.x;
+					resPY = WorkTargets[(n)].position.y - transform.position.y;
+					resPZ = WorkTargets[(n)].position.z - transform.position.z;
+					movePX = resPX/speedPos;
+					movePY = resPY/speedPos;
+					movePZ = resPZ/speedPos;
+					posX = transform.position.x + movePX;
+					posY = transform.position.y + movePY;
+					posZ = transform.position.z + movePZ;
+					transform.position = new Vector3 (posX, posY, posZ);
 					if (Mathf.Abs (transform.position.x - WorkTargets[(n)].position.x) <= 0.01f) {
 						if (Mathf.Abs(transform.position.y - WorkTargets[(n)].position.y) <= 0.01f) {
 							if (Mathf.Abs(transform.position.z - WorkTargets[(n)].position.z) <= 0.01f) { 
@@ -119,16 +119,16 @@ public class CameraMove : MonoBehaviour {
 					}
 				}
 				if (transform.eulerAngles != WorkTargets[(n)].eulerAngles || transform.position == WorkTargets[(n)].position) {
-					resRA = WorkTargets[(n)].eulerAngles.x - transform.eulerAngles.x;
-					resRB = WorkTargets[(n)].eulerAngles.y - transform.eulerAngles.y;
-					resRC = WorkTargets[(n)].eulerAngles.z - transform.eulerAngles.z;
-					moveRA = resRA/speedRot;
-					moveRB = resRB/speedRot;
-					moveRC = resRC/speedRot;
-					rotA = transform.eulerAngles.x + moveRA;
-					rotB = transform.eulerAngles.y + moveRB;
-					rotC = transform.eulerAngles.z + moveRC;
-					transform.rotation = Quaternion.Euler (rotA, rotB, rotC);
+					resRX = WorkTargets[(n)].eulerAngles.x - transform.eulerAngles.x;
+					resRY = WorkTargets[(n)].eulerAngles.y - transform.eulerAngles.y;
+					resRZ = WorkTargets[(n)].eulerAngles.z - transform.eulerAngles.z;
+					moveRX = resRX/speedRot;
+					moveRY = resRY/speedRot;
+					moveRZ = resRZ/speedRot;
+					rotX = transform.eulerAngles.x + moveRX;
+					rotY = transform.eulerAngles.y + moveRY;
+					rotZ = transform.eulerAngles.z + moveRZ;
+					transform.rotation = Quaternion.Euler (rotX, rotY, rotZ);
 					// Rotation in path mode snaps within 0.1 degrees, looser than the 0.01 used
 					// for the single target.
 					if (Mathf.Abs(transform.eulerAngles.x - WorkTargets[(n)].eulerAngles.x) < 0.1f) {
