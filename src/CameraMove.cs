@@ -99,10 +99,10 @@ public class CameraMove : MonoBehaviour {
 			for (int i = 0; i < Targets.Length; i++) {
 				WorkTargets [i] = Targets [i];}
 			if (WorkTargets.Length != 0 && startMoving == true) {
-				if (transform.position != WorkTargets[(n)].position) {
-					resPX = WorkTargets[(n)].position.x - transform.position.x;
-					resPY = WorkTargets[(n)].position.y - transform.position.y;
-					resPZ = WorkTargets[(n)].position.z - transform.position.z;
+				if (transform.position != WorkTargets[n].position) {
+					resPX = WorkTargets[n].position.x - transform.position.x;
+					resPY = WorkTargets[n].position.y - transform.position.y;
+					resPZ = WorkTargets[n].position.z - transform.position.z;
 					movePX = resPX/speedPos;
 					movePY = resPY/speedPos;
 					movePZ = resPZ/speedPos;
@@ -110,18 +110,18 @@ public class CameraMove : MonoBehaviour {
 					posY = transform.position.y + movePY;
 					posZ = transform.position.z + movePZ;
 					transform.position = new Vector3 (posX, posY, posZ);
-					if (Mathf.Abs (transform.position.x - WorkTargets[(n)].position.x) <= 0.01f) {
-						if (Mathf.Abs(transform.position.y - WorkTargets[(n)].position.y) <= 0.01f) {
-							if (Mathf.Abs(transform.position.z - WorkTargets[(n)].position.z) <= 0.01f) { 
-								transform.position = new Vector3(WorkTargets[(n)].position.x, WorkTargets[(n)].position.y, WorkTargets[(n)].position.z);
+					if (Mathf.Abs (transform.position.x - WorkTargets[n].position.x) <= 0.01f) {
+						if (Mathf.Abs(transform.position.y - WorkTargets[n].position.y) <= 0.01f) {
+							if (Mathf.Abs(transform.position.z - WorkTargets[n].position.z) <= 0.01f) { 
+								transform.position = new Vector3(WorkTargets[n].position.x, WorkTargets[n].position.y, WorkTargets[n].position.z);
 							}
 						}
 					}
 				}
-				if (transform.eulerAngles != WorkTargets[(n)].eulerAngles || transform.position == WorkTargets[(n)].position) {
-					resRX = WorkTargets[(n)].eulerAngles.x - transform.eulerAngles.x;
-					resRY = WorkTargets[(n)].eulerAngles.y - transform.eulerAngles.y;
-					resRZ = WorkTargets[(n)].eulerAngles.z - transform.eulerAngles.z;
+				if (transform.eulerAngles != WorkTargets[n].eulerAngles || transform.position == WorkTargets[n].position) {
+					resRX = WorkTargets[n].eulerAngles.x - transform.eulerAngles.x;
+					resRY = WorkTargets[n].eulerAngles.y - transform.eulerAngles.y;
+					resRZ = WorkTargets[n].eulerAngles.z - transform.eulerAngles.z;
 					moveRX = resRX/speedRot;
 					moveRY = resRY/speedRot;
 					moveRZ = resRZ/speedRot;
@@ -131,11 +131,11 @@ public class CameraMove : MonoBehaviour {
 					transform.rotation = Quaternion.Euler (rotX, rotY, rotZ);
 					// Rotation in path mode snaps within 0.1 degrees, looser than the 0.01 used
 					// for the single target.
-					if (Mathf.Abs(transform.eulerAngles.x - WorkTargets[(n)].eulerAngles.x) < 0.1f) {
-						if (Mathf.Abs(transform.eulerAngles.y - WorkTargets[(n)].eulerAngles.y) < 0.1f) {
-							if (Mathf.Abs(transform.eulerAngles.z - WorkTargets[(n)].eulerAngles.z) < 0.1f) {
-								transform.rotation = Quaternion.Euler (WorkTargets[(n)].eulerAngles.x, 
-								                                       WorkTargets[(n)].eulerAngles.y, WorkTargets[(n)].eulerAngles.z);
+					if (Mathf.Abs(transform.eulerAngles.x - WorkTargets[n].eulerAngles.x) < 0.1f) {
+						if (Mathf.Abs(transform.eulerAngles.y - WorkTargets[n].eulerAngles.y) < 0.1f) {
+							if (Mathf.Abs(transform.eulerAngles.z - WorkTargets[n].eulerAngles.z) < 0.1f) {
+								transform.rotation = Quaternion.Euler (WorkTargets[n].eulerAngles.x, 
+								                                       WorkTargets[n].eulerAngles.y, WorkTargets[n].eulerAngles.z);
 								// The next point is taken only while one remains; after the last,
 								// movement stops and lights go off.
 								if (WorkTargets.Length >= n + 2) {
