@@ -89,9 +89,9 @@ public class UIManager : MonoBehaviour {
     [HideInInspector]
     public Scores[] scoresScripts;
 
-    int[] temp = new int[6];
+    int[] scoreKeys = new int[6];
 
-	[HeaderAttribute("Translations")]
+	[Header("Translations")]
     public Text textScoresTitle;
 
 	public Text textContinue;
@@ -157,7 +157,7 @@ public class UIManager : MonoBehaviour {
         SliderMusic ();
         SliderSounds ();
         // Slow motion defaults to on when no choice has been saved.
-        SlowMotionToggle.isOn = (PlayerPrefs.HasKey ("isSlowMotion")? PlayerPrefs.GetInt ("isSlowMotion") == 1? true : false : true);
+        SlowMotionToggle.isOn = (PlayerPrefs.HasKey ("isSlowMotion")? PlayerPrefs.GetInt ("isSlowMotion") == 1 : true);
         ToggleSlowMotion ();
 
         InitLanguageKeys ();
@@ -337,11 +337,11 @@ public class UIManager : MonoBehaviour {
     public void CountScoresTable () {
         // Sort orders scores ascending and moves the Scores scripts the same way; the reverse then
         // puts the highest first.
-        temp = new int[scoresScripts.Length];
+        scoreKeys = new int[scoresScripts.Length];
         for (int i = 0; i < scoresScripts.Length; i++) {
-            temp[i] = scoresScripts[i].pScore;
+            scoreKeys[i] = scoresScripts[i].pScore;
         }
-        System.Array.Sort (temp, scoresScripts);
+        System.Array.Sort (scoreKeys, scoresScripts);
         System.Array.Reverse (scoresScripts);
         for (int i = 0; i < scoresScripts.Length; i++) {
             // Assumes the scores and playerNames arrays are at least as long as the number of
@@ -363,7 +363,7 @@ public class UIManager : MonoBehaviour {
 
     public void DefineCurCarTimer (RCCCarControllerV2 target) {
         // Shows whole seconds left, rounded up.
-        carTimer.text = Mathf.Ceil (carCameraScript.TimerTime - target.carTimeTimer) + (string.Empty);
+        carTimer.text = Mathf.Ceil (carCameraScript.TimerTime - target.carTimeTimer) + string.Empty;
 
         if (target.carTimeTimer < 30f) {
             // The colour factor is the elapsed fraction minus 0.3, so it stays white until 30% of
