@@ -10,11 +10,11 @@ namespace SmartLocalization.Editor
 		public string localizedKey = "INSERT_KEY_HERE";
 		private void Start()
 		{
-			this.textObject = base.GetComponent<Text>();
+			textObject = GetComponent<Text>();
 			LanguageManager instance = LanguageManager.Instance;
-			instance.OnChangeLanguage += new ChangeLanguageEventHandler(this.OnChangeLanguage);
+			instance.OnChangeLanguage += OnChangeLanguage;
 			// Called once here so the label shows text before any language change is raised.
-			this.OnChangeLanguage(instance);
+			OnChangeLanguage(instance);
 		}
 		private void OnDestroy()
 		{
@@ -22,12 +22,12 @@ namespace SmartLocalization.Editor
 			// Instance when there is none.
 			if (LanguageManager.HasInstance)
 			{
-				LanguageManager.Instance.OnChangeLanguage -= new ChangeLanguageEventHandler(this.OnChangeLanguage);
+				LanguageManager.Instance.OnChangeLanguage -= OnChangeLanguage;
 			}
 		}
 		private void OnChangeLanguage(LanguageManager languageManager)
 		{
-			this.textObject.text = LanguageManager.Instance.GetTextValue(this.localizedKey);
+			textObject.text = LanguageManager.Instance.GetTextValue(localizedKey);
 		}
 	}
 }
