@@ -5,12 +5,12 @@ public class fpsO : MonoBehaviour {
 	void Start() {
 		lastInterval = Time.realtimeSinceStartup;
 		frames = 0;
-		gs.fontSize = 60 ;
-		gs.normal.textColor = Color.green;
+		style.fontSize = 60 ;
+		style.normal.textColor = Color.green;
 	}
 	
 	void OnGUI() {
-		GUILayout.Label("" + fps.ToString("f2"), gs);
+		GUILayout.Label(fps.ToString("f2"), style);
 	}
 
 	void Update() {
@@ -30,5 +30,5 @@ public class fpsO : MonoBehaviour {
 	int frames = 0;
 	float fps;
 	public float updateInterval = 0.5f;
-	GUIStyle gs = new GUIStyle();
+	GUIStyle style = new GUIStyle();
 }
