@@ -69,7 +69,7 @@ public class UIManager : MonoBehaviour {
     float SetCamH;
     float SetCamH1;
     /// <summary>
-    /// Slider ranges below must match the Lerp bounds in the slider handlers: distance 4..12,
+    /// Slider ranges, used by the slider handlers and to map saved values back: distance 4..12,
     /// height 0..7, angle -3..5.
     /// </summary>
     float SetCamH2 = 7f;
@@ -230,21 +230,21 @@ public class UIManager : MonoBehaviour {
     public void SliderDistance () {
         // Each slider change writes straight to the live camera and to PlayerPrefs, then re-checks
         // whether the result matches the car defaults.
-        DistanceCam = Mathf.Lerp (4f, 12f, DistanceSlider.value);
+        DistanceCam = Mathf.Lerp (SetCamD1, SetCamD2, DistanceSlider.value);
         carCameraScript.distance = DistanceCam;
         onChangeDefaultCamSettings ();
         PlayerPrefs.SetFloat ("SetCamD", DistanceCam);
     }
 
     public void SliderHeight () {
-        HeightCam = Mathf.Lerp (0f, 7f, HeightSlider.value);
+        HeightCam = Mathf.Lerp (SetCamH1, SetCamH2, HeightSlider.value);
         carCameraScript.height = HeightCam;
         onChangeDefaultCamSettings ();
         PlayerPrefs.SetFloat ("SetCamH", HeightCam);
     }
 
     public void SliderAngle () {
-        AngleCam = Mathf.Lerp (-3f, 5f, AngleSlider.value);
+        AngleCam = Mathf.Lerp (SetCamA1, SetCamA2, AngleSlider.value);
         carCameraScript.heightOffset = AngleCam;
         onChangeDefaultCamSettings ();
         PlayerPrefs.SetFloat ("SetCamA", AngleCam);
