@@ -62,7 +62,7 @@ public class miniMapManager : MonoBehaviour {
 			MainArrow.transform.localScale = new Vector3 (BackgroundSize / 50, MainArrow.transform.localScale.y, BackgroundSize / 50);
 			texture = new Texture2D (512, 512);
 			MainArrow.GetComponent<Renderer>().material.mainTexture = texture;
-			Color fillColor = new Color(1,1,1,1);
+			Color fillColor = Color.white;
 			for (int x = 0; x < texture.height;x++) {
 				for(int y = 0; y < texture.width;y++) {
 						texture.SetPixel(y,x,fillColor);
