@@ -12,7 +12,6 @@ public class TouchRotate : MonoBehaviour {
 	public bool autorotation;
 	private bool vertical;
 	private bool horizontal;
-	Vector3[] startPos;
 	public float TouchSpeed;
 	public float AutoSpeed;
 	[HideInInspector]public NextCar nextCar;
@@ -32,13 +31,10 @@ public class TouchRotate : MonoBehaviour {
 				Auto ();
 	}
 	/// <summary>
-	/// Takes the car list from the CarManager and records each car's starting position once.
+	/// Takes the car list from the CarManager.
 	/// </summary>
 	void Init () {
 		Targets = FindObjectOfType<CarManager>().cars;
-		startPos =  new Vector3[Targets.Length];
-		for (int i = 0; i < Targets.Length; i++) {
-			startPos[i] = Targets[i].position;}
 	}
 	void Touch () {
 		for (int i = 0; i < Targets.Length; i++){
